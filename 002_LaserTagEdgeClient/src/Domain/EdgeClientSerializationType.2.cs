@@ -1,0 +1,7 @@
+namespace LaserTag.Edge.Client.Domain
+{
+    public enum EdgeClientSerializationType
+    {
+        MeliorLibJson,
+    }
+}

@@ -1,0 +1,12 @@
+using LaserTag.Edge.Client.Domain.Messages;
+
+namespace LaserTag.Edge.Client
+{
+    /** Interface provides support for singleton isolation
+     * 
+     */
+    public interface StubSource
+    {
+        InResponse GetResponse(OutRequest message);
+    }
+}

@@ -1,0 +1,14 @@
+using LaserTag.Actor.Commands;
+using LaserTag.Actor.Edge.WiFi.States.Core;
+using LaserTag.Actor.Edge.WiFi.States;
+using LaserTag.Actor.Edge.WiFi;
+
+namespace LaserTag.Actor.Edge.WiFi.States
+{
+    public sealed class ConnectedState : WiFiClientAdapterState
+    {
+        public ConnectedState ()
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using SyroLio.Data.Serialization;
+
+namespace LaserTag.Actor.Hardware.Guns.Domain.Messages
+{
+	public class MessageParameterAttribute : SerializableField
+	{
+		public MessageParameterAttribute(int index)
+			: base (index)
+		{
+
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace LaserTag.Actor.Hardware.Guns.Domain.Messages.Notifications
+{
+    public sealed class RADSK : Notification
+    {
+        public RADSK()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using LaserTag.Actor.Hardware.Guns.Domain.Messages;
+
+namespace LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests
+{
+    public sealed class HADSK : Request
+    {
+        public HADSK()
+        {
+        }
+    }
+}

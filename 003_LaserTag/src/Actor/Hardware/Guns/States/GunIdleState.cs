@@ -1,0 +1,9 @@
+namespace LaserTag.Actor.Hardware.Guns.States
+{
+	public sealed class GunIdleState : GunState
+	{
+		public GunIdleState()
+		{
+		}
+	}
+}

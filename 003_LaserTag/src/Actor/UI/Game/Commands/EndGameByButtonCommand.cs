@@ -1,0 +1,37 @@
+using LaserTag.Actor.Domain;
+using LaserTag.Actor.UI.Menu;
+using LaserTag.Actor.UI.PopUps;
+using SyroLio.Core;
+using SyroLio.UI;
+
+namespace LaserTag.Actor.UI.Game.Commands
+{
+    sealed class EndGameByButtonCommand : States.GameState
+    {
+        const string TEXT_END_GAME_POP_UP_TITTLE = "END GAME";
+        const string TEXT_END_GAME_POP_UP_DESCRIPTION = "Are you sure to end the current game?";
+
+        public EndGameByButtonCommand()
+        {
+        }
+
+        protected override void OnStart(object[] args)
+        {
+            base.OnStart(args);
+            
+            var popUpParams = new ConfirmPopUpController.Params(TEXT_END_GAME_POP_UP_TITTLE, TEXT_END_GAME_POP_UP_DESCRIPTION, "Ok", "Cancel");
+            var popUp = Controller.OpenPopUp<ConfirmPopUpController>(popUpParams);
+            popUp.Closed += OnPopUpClose;
+        }
+
+        void OnPopUpClose(UIPopUpController popUp)
+        {
+            if ((bool)popUp.Result)
+            {
+                Controller.QuitTo<MenuSceneController>();
+            }
+
+            FinishCommand();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace LaserTag.Actor.UI.Game.Commands.ReviveCommands
+{
+    internal sealed class DisableReviveActivationCommand : ReviveActivationCommand
+    {
+        public DisableReviveActivationCommand()
+        {
+ 
+        }
+    }
+}

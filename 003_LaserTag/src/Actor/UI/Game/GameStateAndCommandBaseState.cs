@@ -1,0 +1,22 @@
+using LaserTag.Actor.Services;
+using LaserTag.Actor.StaticConfigs;
+using LaserTag.Actor.UI.Events;
+using LaserTag.Actor.UI.GameSettings.View;
+using SyroLio.Core;
+using UnityEngine;
+
+namespace LaserTag.Actor.UI.Game
+{
+    internal abstract class GameStateAndCommandBaseState : UILaserTagState<GameSceneController>
+    {
+        protected GameSceneModel Model
+        {
+            get { return Controller.Model; }
+        }
+
+        protected GameSceneView View
+        {
+            get { return Controller.View; }
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using SyroLio.Core;
+using SyroLio.UI;
+using SyroLio.Utils;
+using UnityEngine;
+using UnityEngine.Events;
+using LaserTag.Actor.Domain;
+using LaserTag.Actor.Hardware.Guns.Domain;
+using LaserTag.Actor.Domain.Settings;
+using LaserTag.Actor.UI.GameSettings.Elements;
+
+namespace LaserTag.Actor.UI.GameSettings.State
+{
+	internal sealed class ShowExplosionGameSettingsState : ShowSettingsState
+	{	
+		private ExplosionSettingsView _subView {get { return View.TabNavigator.GetView <ExplosionSettingsView> ();}}
+
+		protected override void OnBackClick ()
+		{
+			Controller.StateMachine.ApplyState<ShowMeleeAttackGameSettingsCommand>();
+		}
+
+		protected override void OnNextClick ()
+		{
+			Controller.StateMachine.ApplyState<ShowGameSettingsState> ();
+		}
+
+		protected override void OnStart (object[] args)
+		{
+			base.OnStart (args);
+			View.TabNavigator.SelecedIndex = Controller.GetNavigationTabIndex (SettingsTabType.Explosion);
+			_subView.InptDamage.onEndEdit.AddListener (OnEndEditDamage);
+			_subView.InptRange.onEndEdit.AddListener (OnEndEditRange);
+			_subView.CmbxDirection.ChangedItem += OnDirectionChanged;
+			_subView.TglBtnExplodeOnDeath.Button.onClick.AddListener (OnExplodeOnDeathChanged);
+		}
+
+		protected override void OnReleaseResources ()
+		{
+			base.OnReleaseResources ();
+			_subView.InptDamage.onEndEdit.RemoveListener (OnEndEditDamage);
+			_subView.InptRange.onEndEdit.RemoveListener (OnEndEditRange);
+			_subView.CmbxDirection.ChangedItem -= OnDirectionChanged;
+			_subView.TglBtnExplodeOnDeath.Button.onClick.RemoveListener (OnExplodeOnDeathChanged);
+		}
+
+		private void OnEndEditDamage (string value)
+		{
+			int damage = Convert.ToInt32 (value);
+			damage = Mathf.Clamp (damage, 1, 255);
+			Model.ExplosionDamage = damage;
+			Model.SetChanged ();
+		}
+
+		private void OnEndEditRange (string value)
+		{
+			int rage = Convert.ToInt32 (value);
+			rage = Mathf.Clamp (rage, 0, 100);
+			Model.ExplosionRange = rage;
+			Model.SetChanged ();
+		}
+
+		private void OnDirectionChanged (int index)
+		{
+			Model.ExplosionDirection = EnumUtils.GetValues<IRDirection> () [index];
+			Model.SetChanged ();
+		}
+
+		private void OnExplodeOnDeathChanged ()
+		{
+			Model.IsExplodeOnDeath = !Model.IsExplodeOnDeath;
+			Model.SetChanged ();
+		}
+	}
+}

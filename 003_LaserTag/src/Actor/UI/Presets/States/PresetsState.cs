@@ -1,0 +1,9 @@
+using SyroLio.Core;
+
+namespace LaserTag.Actor.UI.Presets.States {
+		public abstract class PresetsState : UILaserTagState<PresetsSceneController> {
+				protected PresetsSceneView View {
+						get { return Controller.View; }
+				}
+		}
+}

@@ -1,0 +1,11 @@
+using LaserTag.Edge.Client.Domain.Messages;
+using LaserTag.Edge.Client.Attributes;
+
+namespace LaserTag.Edge.Client.Domain.Actor.Messages.In.Responses.Core
+{
+    [ClientType(EdgeClientType.LaserTagActor)]
+    public abstract class ActorInResponse : InResponse
+    {
+        public InResponseType Type;
+    }
+}

@@ -1,0 +1,16 @@
+    using System;
+#if NETFX_CORE
+#endif
+    using System.Diagnostics.CodeAnalysis;
+    using System.CodeDom.Compiler;
+
+namespace SimpleJson
+{
+    [GeneratedCodeAttribute("simple-json", "1.0.0")]
+    public interface IJsonSerializerStrategy
+    {
+        [SuppressMessage("Microsoft.Design", "CA1007:UseGenericsWhereAppropriate", Justification = "Need to support .NET 2")]
+        bool TrySerializeNonPrimitiveObject(object input, out object output);
+        object DeserializeObject(object value, Type type);
+    }
+}
