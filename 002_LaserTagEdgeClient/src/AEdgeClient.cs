@@ -8,7 +8,6 @@
 using System.Net;
 using LaserTag.Edge.Client.Domain;
 using LaserTag.Edge.Client.Domain.Messages;
-using LaserTag.Edge.Client.Messages.Layers.Presentation.Serialization;
 using LaserTag.Edge.Client.States;
 using SyroLio.Core;
 using UnityEngine;

@@ -9,15 +9,11 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using LaserTag.Edge.Client.Commands;
-using LaserTag.Edge.Client.Core.Extentions;
 using LaserTag.Edge.Client.Domain;
 using LaserTag.Edge.Client.Domain.Messages;
 using LaserTag.Edge.Client.Messages.Layers.Presentation;
-using LaserTag.Edge.Client.Messages.Layers.Presentation.Serialization;
 using LaserTag.Edge.Client.States;
-using SyroLio.Core.Utils;
 using SyroLio.Extentions;
-using UnityEngine;
 
 namespace LaserTag.Edge.Client
 {

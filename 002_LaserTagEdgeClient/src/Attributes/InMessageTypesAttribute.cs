@@ -3,7 +3,7 @@
  * object so enums of different types can be mixed, then they are checked and stored as Enum.
  */
 using System;
-using LinqTools;
+using System.Linq;
 
 namespace LaserTag.Edge.Client.Attributes
 {

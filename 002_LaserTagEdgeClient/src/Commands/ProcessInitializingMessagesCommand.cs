@@ -9,7 +9,6 @@ using LaserTag.Edge.Client.Domain.General.Messages.In.Requests;
 using LaserTag.Edge.Client.Domain.General.Messages.Out.Responses;
 using LaserTag.Edge.Client.Domain.Messages;
 using LaserTag.Edge.Client.States;
-using LinqTools;
 
 namespace LaserTag.Edge.Client.Commands
 {

@@ -6,7 +6,7 @@ namespace LaserTag.Edge.Client.Domain
 {
 	public enum EdgeClientState
 	{
-		Disconnected,
+		Disconnected = 0,
 		Connecting,
 		Initializing,
 		Connected,

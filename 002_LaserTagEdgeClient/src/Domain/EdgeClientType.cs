@@ -2,8 +2,8 @@
  * Lists the kinds of client sent in the RTYPE reply and used to register and tag message types.
  * Invalid is 0, the default for an unset field.
  */
+using LaserTag.Edge.Client.Attributes;
 using LaserTag.Edge.Client.Domain.General.Messages.In.Requests;
-using LaserTag.Edge.Client.Domain.General.Messages.Out.Responses;
 
 namespace LaserTag.Edge.Client.Domain
 {
@@ -11,10 +11,13 @@ namespace LaserTag.Edge.Client.Domain
 	{
         Invalid = 0,
 
+        [ClientDescriptor(typeof(InRequestType))]
         CallSign = 1,
         Paintball = 2,
+        [ClientDescriptor(typeof(InRequestType))]
         Actor = 11,
 
+        [ClientDescriptor(typeof(InRequestType))]
 		EdgeCustomer = 31,
         
         EdgeCaptiveTabletApp = 51,

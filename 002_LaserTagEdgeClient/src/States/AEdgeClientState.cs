@@ -1,4 +1,3 @@
-using SyroLio.Core;
 using LaserTag.Edge.Client.Commands;
 
 namespace LaserTag.Edge.Client.States
@@ -8,6 +7,17 @@ namespace LaserTag.Edge.Client.States
         protected AEdgeClientState() 
             : base() 
         {
+        }
+
+
+        protected override void OnReleaseResources()
+        {
+            base.OnReleaseResources();
+
+            // The message handling a state starts ends with it, so the next state's handling is
+            // the only one answering.
+            foreach (var command in Client.GetComponents<ProcessInMessagesCommand>())
+                command.Terminate(false);
         }
     }
 }

@@ -1,4 +1,3 @@
-using SyroLio.Core;
 using LaserTag.Edge.Client.Commands;
 
 namespace LaserTag.Edge.Client.States

@@ -40,7 +40,9 @@ namespace LaserTag.Edge.Client.States
             if (null != _connectionResult)
             {
                 var socket = (Socket)_connectionResult.AsyncState;
-                if (socket.IsAvailableAndConnected())
+                // A connect that completes before BeginConnect returns leaves _connectionResult set;
+                // the socket it established is handed on, not closed.
+                if (socket != _socket && socket.IsAvailableAndConnected())
                 {
                     socket.Shutdown(SocketShutdown.Both);
                     socket.Close();

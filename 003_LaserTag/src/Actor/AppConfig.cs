@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using LaserTag.Actor.Configs;
 using LaserTag.Actor.Domain;
+using SyroLio.Data;
 using UnityEngine;
 
 namespace LaserTag.Actor
@@ -36,7 +37,7 @@ namespace LaserTag.Actor
 
             string dataPath = Application.dataPath;
             Headset = new HeadsetConfig();
-            Edge = new EdgeConfig();
+            Edge = EdgeConfig.IsExists(StorageType.AssetsFolder, EdgeConfig.FILE_NAME) ? EdgeConfig.Load(StorageType.AssetsFolder, EdgeConfig.FILE_NAME) : new EdgeConfig();
             DataSourceFolderPath = Path.Combine(dataPath, "GameData");
             GameSettigsConfig = new GameSettingsConfig();
 

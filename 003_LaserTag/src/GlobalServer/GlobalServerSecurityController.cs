@@ -1,6 +1,5 @@
 using Edge.Services;
 
-using LaserTag.GlobalServer.Async;
 using LaserTag.GlobalServer.Commands;
 using LaserTag.GlobalServer.Core;
 

@@ -1,4 +1,3 @@
-using LaserTag.Actor.Games.Lobby;
 using LaserTag.Actor.Hardware.Bluetooth;
 using LaserTag.Actor.UI;
 using LaserTag.Actor.UI.Game;

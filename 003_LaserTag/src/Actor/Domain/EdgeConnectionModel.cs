@@ -24,7 +24,7 @@ namespace LaserTag.Actor.Domain
         {
             EdgeIp = edgeIp;
             EdgePort = edgePort;
-            State = EdgeClientState.Closed;
+            State = EdgeClientState.Disconnected;
         }
 
 
@@ -34,6 +34,6 @@ namespace LaserTag.Actor.Domain
 		}
 
 
-		[XmlIgnore] public bool IsOnline { get { return State == EdgeClientState.ConnectedToEdge; } }
+		[XmlIgnore] public bool IsOnline { get { return State == EdgeClientState.Connected; } }
     }
 }

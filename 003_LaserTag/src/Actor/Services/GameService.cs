@@ -1,15 +1,14 @@
 #region Usings
 
 using System;
-using Edge.States.Audio.Data;
 using LaserTag.Actor.Domain;
 using LaserTag.Actor.Domain.Settings;
-using LaserTag.Actor.Hardware.Guns.Domain.Messages.Base;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 using SyroLio.Core;
 using SyroLio.Utils;
 using UnityEngine;
 using LedColorType = LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests.LedColorType;
+using Guns = LaserTag.Actor.Hardware.Guns;
 
 #endregion
 

@@ -46,7 +46,7 @@ namespace LaserTag.Actor.States
 				}
 			}
 
-			appModel.LicenseData = Edge.Services.LicenseService.DecryptLicenseData(appModel.Data);
+			appModel.LicenseData = global::Edge.Services.LicenseService.DecryptLicenseData(appModel.Data);
 
 			this.Controller.ApplyModel(appModel);
 

@@ -6,6 +6,7 @@ using SyroLio.UI;
 using UnityEngine;
 
 namespace LaserTag.Actor.UI {
+		[Debugs.DebugPanel]
 		public abstract class UILaserTagSceneController : UISceneController, IStateMachineContainer {
 				public Action EscapeButtonClick;
 				public readonly StateMachine StateMachine;
@@ -17,6 +18,7 @@ namespace LaserTag.Actor.UI {
 				protected override void OnInitialize() {
 						base.OnInitialize();
 						PrefabFactory.CreateInstance<PopUpCamera>();
+						SceneContent.Fill(this);
 				}
 
 				internal GameSettingsModel SettingModel {

@@ -3,7 +3,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Net;
 
-using LaserTag.GlobalServer.Core.Async;
 
 using SyroLio.Core;
 

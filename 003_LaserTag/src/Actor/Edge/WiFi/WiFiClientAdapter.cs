@@ -14,11 +14,11 @@ namespace LaserTag.Actor.Edge.WiFi
 {
     public sealed class WiFiClientAdapter : MonoSingleton<WiFiClientAdapter>, IStateMachineContainer
     {
-        public static readonly EdgeClientConfiguration ClientConfiguration = new EdgeClientConfiguration(EdgeClientType.Android, AppConfig.ClienVersion, 4, EdgeClientSerializationType.Binary);
+        public static readonly EdgeClientConfiguration ClientConfiguration = new EdgeClientConfiguration(EdgeClientType.Actor, AppConfig.ClienVersion, 4, EdgeClientSerializationType.MeliorLibJson);
 
         static WiFiClientAdapter()
         {
-            EdgeClientTypeRegistry.Register(EdgeClientType.Android, new Type[0]);
+            EdgeClientTypeRegistry.Register(EdgeClientType.Actor, new Type[0]);
         }
 
         private WiFiClientAdapter()

@@ -4,7 +4,6 @@ using System.Text;
 using LaserTag.Actor.Hardware.Bluetooth;
 using LaserTag.Actor.Hardware.Guns.Messages.Serialization;
 using SyroLio.Core;
-using SyroLio.Services;
 
 #endregion
 

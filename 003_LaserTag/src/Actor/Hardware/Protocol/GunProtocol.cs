@@ -1,7 +1,6 @@
 #region Usings
 
 using SyroLio.Core;
-using SyroLio.Services;
 
 #endregion
 

@@ -1,7 +1,6 @@
 #region Usings
 
 using SyroLio.UI;
-using SyroLio.UI.Atlas;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@
 
 using LaserTag.GlobalServer;
 using SyroLio.Core;
-using SyroLio.UI.Atlas;
 using SyroLio.UI.Diagnostics;
 using UnityEngine;
 

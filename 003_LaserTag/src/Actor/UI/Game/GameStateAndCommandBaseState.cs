@@ -1,7 +1,4 @@
 using LaserTag.Actor.Services;
-using LaserTag.Actor.StaticConfigs;
-using LaserTag.Actor.UI.Events;
-using LaserTag.Actor.UI.GameSettings.View;
 using SyroLio.Core;
 using UnityEngine;
 

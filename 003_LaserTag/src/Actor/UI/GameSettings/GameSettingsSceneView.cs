@@ -10,7 +10,7 @@ namespace LaserTag.Actor.UI.GameSettings
 	internal sealed class GameSettingsSceneView : MGComponentWithModel< LaserTag.Actor.Domain.Settings.GameSettingsModel >
 	{
 		[SerializeField] 
-		private ToogleButton _btnToogle;
+		internal ToogleButton _btnToogle;
 
 		[SerializeField] 
 		internal ExtendedButton BtnBack;

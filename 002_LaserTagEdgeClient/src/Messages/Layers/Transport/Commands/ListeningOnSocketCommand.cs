@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
-using LinqTools;
+using System.Linq;
 using LaserTag.Edge.Client.Core.Extentions;
 using LaserTag.Edge.Client.Domain.Messages.Layers.Transport;
 
@@ -89,12 +89,13 @@ namespace LaserTag.Edge.Client.Messages.Layers.Transport.Commands
             // Ignore MonoCommands that are not running (callbacks should be disableb)
             if (!IsRunning) return;
 
-            if (!ValidateConnection()) return;
-
             DateTime asynchReceivedTime = DateTime.Now;
 
             try
             {
+                // The socket may be closed meanwhile; that throws here and counts as a lost connection.
+                if (!ValidateConnection()) return;
+
                 int bytesLength = Socket.EndReceive(result);
                 string data = string.Empty;
 

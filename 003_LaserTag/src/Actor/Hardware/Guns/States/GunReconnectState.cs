@@ -2,7 +2,6 @@
 
 using LaserTag.Actor.Domain.Settings;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
-using LaserTag.Actor.Hardware.Guns.Messages.Enums;
 using SyroLio.Core;
 using SyroLio.Utils;
 

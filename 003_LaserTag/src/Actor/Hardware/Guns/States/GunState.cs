@@ -2,7 +2,6 @@
 
 using LaserTag.Actor.Hardware.Bluetooth;
 using SyroLio.Core;
-using SyroLio.Services.Bluetooth;
 using UnityEngine;
 
 #endregion

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Core = SyroLio.Core;
-using LaserTag.Actor.CoreDatas.Models;
 using LaserTag.Actor.Services;
 using LaserTag.Actor.Domain;
 using LaserTag.Actor.Hardware;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Core = SyroLio.Core;
 using System;
-using LaserTag.Actor.CoreDatas.Models;
 using LaserTag.Actor.Services;
 using LaserTag.Actor.Domain;
 using LaserTag.Actor.Hardware;

@@ -3,7 +3,6 @@ using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Hardware.Guns.Domain;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
-using LaserTag.Actor.StaticConfigs;
 using SyroLio.Core;
 using SyroLio.UI.Commands;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 using LaserTag.Actor.Services;
-using LaserTag.Actor.StaticConfigs;
 using LaserTag.Actor.UI.Commands;
 using LaserTag.Actor.UI.Game.Commands;
 using LaserTag.Actor.UI.Game.Commands.RespawnCommands;

@@ -5,7 +5,6 @@ using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 using LaserTag.Actor.Services;
-using LaserTag.Actor.StaticConfigs;
 using LaserTag.Actor.UI.Commands;
 using LaserTag.Actor.UI.Game.Commands;
 using LaserTag.Actor.UI.Game.Commands.ExplodeCommands;
@@ -21,6 +20,7 @@ namespace LaserTag.Actor.UI.Game.States
     {
         private static readonly Dictionary<MeleeActivationType, Type> _meleeActivationCommandsMap;
         private static readonly Dictionary<ReviveType, Type> _reviveCommandsMap;
+        private readonly List<StateCommand> _commands = new List<StateCommand>();
 
         static GamePlayState()
         {
@@ -46,24 +46,24 @@ namespace LaserTag.Actor.UI.Game.States
 
             if (Model.Settings.VipType == VipType.Off)
             {
-                Controller.StateMachine.Execute(_meleeActivationCommandsMap[Model.Settings.MeleeActivationType]);
+                _commands.Add(Controller.StateMachine.Execute(_meleeActivationCommandsMap[Model.Settings.MeleeActivationType]));
             }
 
-            Controller.StateMachine.Execute(_reviveCommandsMap[Model.Settings.ReviveType]);
+            _commands.Add(Controller.StateMachine.Execute(_reviveCommandsMap[Model.Settings.ReviveType]));
 
             if (Model.Settings.VipType == VipType.Off)
             {
                 if (Model.Settings.IsExplodeOnDeath)
                 {
-                    Controller.StateMachine.Execute<ExplodeOnDeathCommand>();
+                    _commands.Add(Controller.StateMachine.Execute<ExplodeOnDeathCommand>());
                 }
                 else
                 {
-                    Controller.StateMachine.Execute<ButtonExplodeCommand>();
+                    _commands.Add(Controller.StateMachine.Execute<ButtonExplodeCommand>());
                 }
             }
 
-            Controller.StateMachine.Execute<DetectPlayerHitsCommand>();
+            _commands.Add(Controller.StateMachine.Execute<DetectPlayerHitsCommand>());
 
             Model.AddObserver(this);
 
@@ -77,7 +77,7 @@ namespace LaserTag.Actor.UI.Game.States
 
             if (Model.Settings.VipType.IsHostage())
             {
-                Controller.StateMachine.Execute<HostageCommand>();
+                _commands.Add(Controller.StateMachine.Execute<HostageCommand>());
             }
         }
 
@@ -86,6 +86,8 @@ namespace LaserTag.Actor.UI.Game.States
             base.OnReleaseResources();
             Model.RemoveObserver(this);
             View.BtnBack.onClick.RemoveListener(OnEndGameClick);
+            // The commands this state started end with it, so a respawn does not run them twice.
+            _commands.ForEach(command => command.Terminate(false));
         }
 
         public void OnObjectChanged(Observable observable)

@@ -1,6 +1,5 @@
 using LaserTag.Actor.Domain;
 using LaserTag.Actor.Domain.Settings;
-using LaserTag.Actor.UI.GameSettings.View;
 using SyroLio.Core;
 using SyroLio.UI.ComboBox;
 using System;

@@ -2,7 +2,6 @@ using LaserTag.Actor.Domain;
 using LaserTag.Actor.Domain.Settings;
 using LaserTag.Actor.Hardware.Guns.Domain;
 using LaserTag.Actor.UI.Components;
-using LaserTag.Actor.UI.GameSettings.View;
 using SyroLio.Extentions;
 using SyroLio.UI.ComboBox;
 using System;

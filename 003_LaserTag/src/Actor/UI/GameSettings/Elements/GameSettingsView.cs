@@ -1,7 +1,6 @@
 using LaserTag.Actor.Domain;
 using LaserTag.Actor.Domain.Settings;
 using LaserTag.Actor.UI.Components;
-using LaserTag.Actor.UI.GameSettings.View;
 using SyroLio.Extentions;
 using SyroLio.UI;
 using SyroLio.UI.ComboBox;

@@ -1,7 +1,6 @@
 using LaserTag.Actor.Domain;
 using LaserTag.Actor.Domain.Settings;
 using LaserTag.Actor.Services;
-using LaserTag.Actor.UI.Controls;
 using LaserTag.Actor.UI.GameSettings;
 using LaserTag.Actor.UI.GameSettings.State;
 using LaserTag.Actor.UI.Menu;

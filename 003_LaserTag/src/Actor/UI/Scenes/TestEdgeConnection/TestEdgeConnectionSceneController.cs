@@ -2,13 +2,12 @@
  * A test screen that connects the device to the local game hub over Wi-Fi and disconnects it
  * again. Two UI buttons drive the shared Wi-Fi client adapter. The static constructor turns on
  * logging first, and the start hook subscribes to the adapter's state changes. A connect click
- * builds an endpoint from a fixed address and the configured client port, and the adapter does the
+ * builds an endpoint from the Edge config's address and the configured client port, and the adapter does the
  * rest.
  */
 using System.Net;
+using LaserTag.Actor.Domain;
 using LaserTag.Actor.Edge.WiFi;
-using LaserTag.Actor.LaserTagCommon.Multicasting;
-using LaserTag.Actor.UI.Scenes.Menu;
 using LaserTag.Edge.Client;
 using SyroLio.Core;
 using SyroLio.UI;
@@ -40,11 +39,11 @@ namespace LaserTag.Actor.UI.Scenes.TestEdgeConnection
             MonoLog.Channels.Add(MonoLogChannel.License);
             MonoLog.Channels.Add(MonoLogChannel.Bluetooth);
 
-            MonoLog.Channels.Add(EdgeClientLogChannel.Command);
-            MonoLog.Channels.Add(EdgeClientLogChannel.StateMachine);
-            MonoLog.Channels.Add(EdgeClientLogChannel.SST);
-            MonoLog.Channels.Add(EdgeClientLogChannel.Out);
-            MonoLog.Channels.Add(EdgeClientLogChannel.In);
+            MonoLog.Channels.Add(EdgeClientLogChannel.EdgeClient);
+            MonoLog.Channels.Add(EdgeClientLogChannel.EdgeClient_Registry);
+            MonoLog.Channels.Add(EdgeClientLogChannel.EdgeClient_Serialization);
+            MonoLog.Channels.Add(EdgeClientLogChannel.EdgeClient_OUT);
+            MonoLog.Channels.Add(EdgeClientLogChannel.EdgeClient_IN);
 
             MonoLog.Channels.Add(MonoLogChannel.GlobalServer);
             MonoLog.Channels.Add(MonoLogChannel.GS_Out);
@@ -83,8 +82,8 @@ namespace LaserTag.Actor.UI.Scenes.TestEdgeConnection
 
         public void OnConnectClick()
         {
-            // Parses the fixed IPv4 literal on every click; the port is added in ConnectToEdge.
-            ConnectToEdge(IPAddress.Parse("10.0.1.200"));
+            // Parses the Edge config's address on every click; the port is added in ConnectToEdge.
+            ConnectToEdge(IPAddress.Parse(AppConfig.Edge.DefaultServerIpAddress));
         }
 
         private void ConnectToEdge(IPAddress address)
@@ -100,10 +99,12 @@ namespace LaserTag.Actor.UI.Scenes.TestEdgeConnection
 
         public void OnSendDamageNotificationClick()
         {
+            ClientAdapter.SendDamageNotification(TeamType.Red, 1, 10, false);
         }
 
         public void OnSendExterminatedByNotificationClick()
         {
+            ClientAdapter.SendExterminatedByNotification(TeamType.Red, 1, 100, VipType.Off, TeamType.Blue, 10);
         }
     }
 }

@@ -3,7 +3,6 @@
  * only read its Type and Id.
  */
 using LaserTag.Edge.Client.Attributes;
-using LaserTag.Edge.Client.Domain.Messages;
 
 namespace LaserTag.Edge.Client.Domain.General.Messages.In.Requests
 {

@@ -4,7 +4,7 @@
  */
 namespace LaserTag.Edge.Client.Domain.General.Messages.In.Requests
 {
-    enum InRequestType
+    public enum InRequestType
     {
         Invalid = -1,
 

@@ -1,4 +1,5 @@
 using SyroLio.Core;
+using SyroLio.Extentions;
 using SyroLio.UI.Commands;
 using UnityEngine;
 

@@ -28,11 +28,11 @@ namespace LaserTag.Actor.UI.PopUps.ConnectToEdge.States {
 				}
 
 				public void OnObjectChanged(Observable observable) {
-						if (AppModel.Instance.EdgeConnection.State == EdgeClientState.Active) {
+						if (AppModel.Instance.EdgeConnection.State == EdgeClientState.Connected) {
 								Controller.BtnConnect.gameObject.SetActive(false);
 								Controller.BtnConnect.onClick.RemoveAllListeners();
 								Controller.StateMachine.ApplyState<ConnectToEdgeOnlineState>();
-						} else if (AppModel.Instance.EdgeConnection.State == EdgeClientState.Ready) {
+						} else if (AppModel.Instance.EdgeConnection.State == EdgeClientState.Disconnected) {
 								Controller.BtnConnect.gameObject.SetActive(false);
 								Controller.BtnConnect.onClick.RemoveAllListeners();
 								Controller.StateMachine.ApplyState<ConnectToEdgeOfflineState>();

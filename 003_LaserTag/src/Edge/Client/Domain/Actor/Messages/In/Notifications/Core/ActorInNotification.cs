@@ -3,7 +3,7 @@ using LaserTag.Edge.Client.Attributes;
 
 namespace LaserTag.Edge.Client.Domain.Actor.Messages.In.Notifications.Core
 {
-    [ClientType(EdgeClientType.LaserTagActor)]
+    [ClientType(EdgeClientType.Actor)]
     public abstract class ActorInNotification : InNotification
     {
         public InNotificationType Type;

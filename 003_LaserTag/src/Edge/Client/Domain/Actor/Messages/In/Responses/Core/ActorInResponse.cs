@@ -3,7 +3,7 @@ using LaserTag.Edge.Client.Attributes;
 
 namespace LaserTag.Edge.Client.Domain.Actor.Messages.In.Responses.Core
 {
-    [ClientType(EdgeClientType.LaserTagActor)]
+    [ClientType(EdgeClientType.Actor)]
     public abstract class ActorInResponse : InResponse
     {
         public InResponseType Type;

@@ -1,7 +1,0 @@
-namespace LaserTag.Edge.Client.Domain
-{
-    public enum EdgeClientSerializationType
-    {
-        MeliorLibJson,
-    }
-}

@@ -1,0 +1,6 @@
+namespace LaserTag.Edge.Client.Domain.Messages
+{
+    public abstract class OutNotification : OutMessage
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SyroLio.Core.Async
+{
+  public interface IAsyncCall
+  {
+  }
+}

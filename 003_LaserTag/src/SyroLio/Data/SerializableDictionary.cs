@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace SyroLio.Data
+{
+  [Serializable]
+  public class SerializableDictionary<TKey, TValue> : Dictionary<TKey, TValue>
+  {
+  }
+}

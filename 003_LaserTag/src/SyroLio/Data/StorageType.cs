@@ -1,0 +1,10 @@
+namespace SyroLio.Data
+{
+  public enum StorageType
+  {
+    Local,
+    Persistent,
+    Streaming,
+    AssetsFolder
+  }
+}
