@@ -46,8 +46,9 @@ namespace Tests.App
             var device = "deviceId=" + LicenseService.GetMacAddress();
             using (var server = new RefusingLicenseServer())
             {
-                foreach (var command in new[] { Controller.GetLicense("K"), Controller.RevokeLicense("K"), Controller.GetUsedLicensesCount("K") })
+                foreach (var start in new System.Func<StateCommand>[] { () => Controller.GetLicense("K"), () => Controller.RevokeLicense("K"), () => Controller.GetUsedLicensesCount("K") })
                 {
+                    var command = start();
                     AppKit.Pump(() => !command.IsRunning);
                 }
                 Assert.Equal(new[] { "module=enemy_app", "operation=get_license", "sessionKey=S1", device, "key=K" }, server.Posts[0]);
