@@ -8,9 +8,6 @@ public class iTween : MonoBehaviour
 {
 	public enum EaseType
 	{
-		easeInQuad,
-		easeOutQuad,
-		easeInOutQuad,
 		linear
 	}
 
@@ -30,15 +27,10 @@ public class iTween : MonoBehaviour
 		return result;
 	}
 
-	// Keys: from, to, time, delay, easetype, onupdate (method name or delegate taking the value), onupdatetarget.
+	// Keys: from, to, time, delay, easetype (linear), onupdate (an Action<float> taking the value).
 	public static void ValueTo(GameObject target, Hashtable args)
 	{
 		Launch(target, args, false);
-	}
-
-	public static void ShakeRotation(GameObject target, Vector3 amount, float time)
-	{
-		ShakeRotation(target, Hash("amount", amount, "time", time));
 	}
 
 	// Keys: amount, time, delay.
@@ -91,8 +83,7 @@ public class iTween : MonoBehaviour
 		{
 			var from = Number("from", 0);
 			var to = Number("to", 0);
-			var easeType = _args.Contains("easetype") ? (EaseType) _args["easetype"] : EaseType.easeOutQuad;
-			CallUpdate(from + (to - from) * Ease(easeType, percentage));
+			((Action<float>) _args["onupdate"])(from + (to - from) * percentage);
 		}
 		if (percentage >= 1)
 		{
@@ -110,35 +101,5 @@ public class iTween : MonoBehaviour
 		}
 		var amount = (Vector3) _args["amount"] * (1 - percentage);
 		transform.localEulerAngles = _startRotation + new Vector3(Random.Range(-amount.x, amount.x), Random.Range(-amount.y, amount.y), Random.Range(-amount.z, amount.z));
-	}
-
-	private void CallUpdate(float value)
-	{
-		var callback = _args["onupdate"];
-		var name = callback as string;
-		if (name != null)
-		{
-			var target = _args.Contains("onupdatetarget") ? (GameObject) _args["onupdatetarget"] : gameObject;
-			target.SendMessage(name, value);
-		}
-		else if (callback is Delegate)
-		{
-			((Delegate) callback).DynamicInvoke(value);
-		}
-	}
-
-	private static float Ease(EaseType type, float t)
-	{
-		switch (type)
-		{
-			case EaseType.easeInQuad:
-				return t * t;
-			case EaseType.easeOutQuad:
-				return t * (2 - t);
-			case EaseType.easeInOutQuad:
-				return t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t;
-			default:
-				return t;
-		}
 	}
 }

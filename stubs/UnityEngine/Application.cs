@@ -81,14 +81,12 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float timeSinceLevelLoad { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float seconds)
 		{
 			frameCount++;
-			realtimeSinceStartup += seconds;
 			deltaTime = seconds * timeScale;
 			time += deltaTime;
 			timeSinceLevelLoad += deltaTime;
@@ -96,7 +94,7 @@ namespace UnityEngine
 		internal static void LevelLoaded() { timeSinceLevelLoad = 0; }
 		internal static void Reset()
 		{
-			time = deltaTime = timeSinceLevelLoad = realtimeSinceStartup = 0;
+			time = deltaTime = timeSinceLevelLoad = 0;
 			timeScale = 1f;
 			frameCount = 0;
 		}

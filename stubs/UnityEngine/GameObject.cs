@@ -19,14 +19,13 @@ namespace UnityEngine
 		Transform _transform;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			_transform = new Transform();
 			_transform.Attach(this);
 			_components.Add(_transform);
 			All.Add(this);
-			foreach (var t in components) AddComponent(t);
 		}
 
 		// A blank placeholder stands for scene or prefab content: it answers GetComponent for a missing type by adding it.
@@ -168,20 +167,9 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		// Active objects only; "a/b" is a path from a root object.
+		// Active objects only.
 		public static GameObject Find(string name)
 		{
-			if (name.Contains("/"))
-			{
-				var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (var root in All.ToArray())
-					if (root._transform.parent == null && root.name == parts[0] && root.activeInHierarchy)
-					{
-						var t = root._transform.Find(parts[1]);
-						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-					}
-				return null;
-			}
 			return All.ToArray().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
 		}
 

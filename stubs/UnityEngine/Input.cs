@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	// The phone's back button is Escape; a touch is Mouse0.
-	public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, Menu = 319, Mouse0 = 323, Mouse1, Mouse2 }
+	public enum KeyCode { Escape = 27, Mouse0 = 323 }
 
 	public static partial class Input
 	{

@@ -17,7 +17,6 @@ namespace UnityEngine
 		internal virtual string GetName() { return _name; }
 		internal virtual void SetName(string value) { _name = value; }
 
-		public int GetInstanceID() { return _id; }
 		public override int GetHashCode() { return _id; }
 		public override bool Equals(object other) { var o = other as Object; return (o != null || other == null) && this == o; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }

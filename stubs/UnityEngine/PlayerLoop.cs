@@ -89,13 +89,6 @@ namespace UnityEngine
 				if (rest > 0) Thread.Sleep((int)(rest * 1000));
 			}
 		}
-		public static void RunRealTime(CancellationToken token, int fps = 60) { RunRealTime(() => !token.IsCancellationRequested, fps); }
-
-		// Sends OnApplicationPause(paused) to every behaviour, as when the phone app goes to the background and back.
-		public static void Pause(bool paused)
-		{
-			foreach (var b in _behaviours.ToArray()) Call(b, "OnApplicationPause", paused);
-		}
 
 		// For tests: destroys every object and clears time, input, posted work and the quit state.
 		public static void Reset()
@@ -238,10 +231,7 @@ namespace UnityEngine
 		public void Reset() { }
 	}
 
-	public partial class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
+	public partial class AsyncOperation : YieldInstruction { }
 
 	public sealed partial class Coroutine : YieldInstruction
 	{

@@ -52,8 +52,7 @@ namespace UnityEngine
 		public string url { get; private set; }
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
-		public override bool keepWaiting { get { return !isDone; } }
+		public override bool keepWaiting { get { return false; } }
 
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
 	}

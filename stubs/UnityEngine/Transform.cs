@@ -22,8 +22,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
-		public int childCount { get { return Children.Count; } }
-		public Transform GetChild(int index) { return Children[index]; }
 		public IEnumerator GetEnumerator() { return Children.ToArray().GetEnumerator(); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
@@ -39,18 +37,6 @@ namespace UnityEngine
 			if (go._destroyed) return;
 			if (!wasActive && go.activeInHierarchy) go.Activate();
 			else if (wasActive && !go.activeInHierarchy) go.Deactivate();
-		}
-
-		// A child by name, or by a path "a/b" of names; inactive children too.
-		public Transform Find(string name)
-		{
-			var t = this;
-			foreach (var part in name.Split('/'))
-			{
-				t = t.Children.Find(child => child.name == part);
-				if (t == null) return null;
-			}
-			return t;
 		}
 
 		// Takes the place of another transform of the same object in the hierarchy.

@@ -12,7 +12,6 @@ using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Hardware.Guns.Commands;
 using LaserTag.Actor.UI.Components;
 using LaserTag.Actor.UI.Debugs;
-using LaserTag.Actor.UI.PopUps.ConnectToEdge;
 using LaserTag.Actor.UI.Scenes.TestEdgeConnection;
 using LaserTag.Edge.Client.Domain;
 using SyroLio.Core;

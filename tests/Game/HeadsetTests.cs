@@ -4,7 +4,6 @@ using LaserTag.Actor.Domain;
 using LaserTag.Actor.Hardware.Bluetooth;
 using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Hardware.Guns.Domain;
-using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Notifications;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 using LaserTag.Actor.Hardware.Guns.Messages.Serialization;

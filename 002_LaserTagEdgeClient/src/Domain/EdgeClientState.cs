@@ -6,7 +6,7 @@ namespace LaserTag.Edge.Client.Domain
 {
 	public enum EdgeClientState
 	{
-		Disconnected = 0,
+		Disconnected,
 		Connecting,
 		Initializing,
 		Connected,

@@ -15,16 +15,7 @@ namespace UnityEngine
 
 	public partial class Texture2D : Texture
 	{
-		readonly Color32[] _pixels;
-
-		public Texture2D(int width, int height)
-		{
-			this.width = width;
-			this.height = height;
-			_pixels = new Color32[width * height];
-		}
-
-		public Color32[] GetPixels32() { return _pixels; }
+		public Color32[] GetPixels32() { return new Color32[width * height]; }
 	}
 
 	public struct WebCamDevice

@@ -3,17 +3,11 @@ using System;
 
 namespace UnityEngine
 {
-	public enum NetworkConnectionError
-	{
-		NoError = 0, RSAPublicKeyMismatch = 21, InvalidPassword = 23, ConnectionFailed = 15, TooManyConnectedPlayers = 18,
-		ConnectionBanned = 22, AlreadyConnectedToServer = 16, AlreadyConnectedToAnotherServer = -1,
-		CreateSocketOrThreadFailure = -2, IncorrectParameters = -3, EmptyConnectTarget = -4, InternalDirectConnectFailed = -5,
-		NATTargetNotConnected = 69, NATTargetConnectionLost = 71, NATPunchthroughFailed = 73
-	}
+	public enum NetworkConnectionError { NoError = 0, ConnectionFailed = 15, CreateSocketOrThreadFailure = -2 }
 
-	public enum NetworkDisconnection { LostConnection = 20, Disconnected = 19 }
+	public enum NetworkDisconnection { }
 
-	public enum ConnectionTesterStatus { Error = -2, Undetermined = -1, PublicIPIsConnectable = 2 }
+	public enum ConnectionTesterStatus { Error = -2 }
 
 	[Serializable]
 	public partial struct NetworkPlayer

@@ -4,12 +4,12 @@ using UnityEngine.Events;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft }
 
 	[Serializable]
 	public class RectOffset
 	{
-		public int left, right, top, bottom;
+		public int left, top;
 	}
 }
 
