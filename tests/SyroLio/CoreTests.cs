@@ -22,7 +22,7 @@ namespace Tests.SyroLio
         StateMachine Machine { get { return _container.StateMachine; } }
 
         [Fact]
-        public void ApplyStateReplacesTheStateWhileExecuteRunsBesideIt()
+        public void ApplyStateReplacesTheState_AndEndsTheCommandsRunBesideIt()
         {
             var changes = 0;
             Machine.Changed += machine => changes++;
@@ -32,20 +32,23 @@ namespace Tests.SyroLio
             first.AsyncToken.AddResponder(new Responder<StateCommand>(c => { }, faults.Add));
             var beside = Machine.Execute<OtherProbe>();
             var byType = (Probe)Machine.Execute(typeof(FaultProbe), 2);
+            byType.AsyncToken.AddResponder(new Responder<StateCommand>(c => { }, faults.Add));
+            Assert.True(beside.IsRunning && byType.IsRunning);
             var second = Machine.ApplyState<OtherProbe>();
+            var third = Machine.Execute<OtherProbe>();
 
             Assert.Equal(new object[] { 1, "a" }, first.Args);
             Assert.Equal(new object[] { 2 }, byType.Args);
-            Assert.False(first.IsRunning);
+            Assert.False(first.IsRunning || beside.IsRunning || byType.IsRunning);
             Assert.Equal(1, first.Releases);
-            Assert.Equal(new[] { first }, faults);
-            Assert.True(beside.IsRunning && byType.IsRunning && second.IsRunning);
+            Assert.Equal(new StateCommand[] { first, byType }, faults);
+            Assert.True(second.IsRunning && third.IsRunning);
             Assert.Same(second, Machine.State);
             Assert.Equal(2, changes);
             Assert.Empty(_container.Nexts);
 
             PlayerLoop.Tick(0.1f);
-            Assert.Equal(new Probe[] { beside, byType, second }, _container.GetComponents<Probe>());
+            Assert.Equal(new Probe[] { second, third }, _container.GetComponents<Probe>());
         }
 
         [Fact]

@@ -1,13 +1,15 @@
 using System;
+using System.Collections.Generic;
 
 namespace SyroLio.Core
 {
   /// <summary>
-  ///   Runs one state at a time on its container's game object; commands may run beside it.
+  ///   Runs one state at a time on its container's game object; commands may run beside it and end with it.
   /// </summary>
   public sealed class StateMachine
   {
     private readonly IStateMachineContainer _container;
+    private readonly List<StateCommand> _besideState = new List<StateCommand>();
 
     public StateMachine(IStateMachineContainer container)
     {
@@ -25,8 +27,13 @@ namespace SyroLio.Core
 
     internal StateCommand ApplyState(Type type, params object[] args)
     {
+      var beside = _besideState.ToArray();
+      _besideState.Clear();
       if (null != State) {
         State.Terminate(false);
+      }
+      foreach (var each in beside) {
+        each.Terminate(false);
       }
       var command = Create(type);
       State = command;
@@ -45,6 +52,9 @@ namespace SyroLio.Core
     public StateCommand Execute(Type type, params object[] args)
     {
       var command = Create(type);
+      if (null != State) {
+        _besideState.Add(command);
+      }
       command.Run(this, args);
       return command;
     }

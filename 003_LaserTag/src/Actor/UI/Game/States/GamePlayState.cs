@@ -20,7 +20,6 @@ namespace LaserTag.Actor.UI.Game.States
     {
         private static readonly Dictionary<MeleeActivationType, Type> _meleeActivationCommandsMap;
         private static readonly Dictionary<ReviveType, Type> _reviveCommandsMap;
-        private readonly List<StateCommand> _commands = new List<StateCommand>();
 
         static GamePlayState()
         {
@@ -46,24 +45,24 @@ namespace LaserTag.Actor.UI.Game.States
 
             if (Model.Settings.VipType == VipType.Off)
             {
-                _commands.Add(Controller.StateMachine.Execute(_meleeActivationCommandsMap[Model.Settings.MeleeActivationType]));
+                Controller.StateMachine.Execute(_meleeActivationCommandsMap[Model.Settings.MeleeActivationType]);
             }
 
-            _commands.Add(Controller.StateMachine.Execute(_reviveCommandsMap[Model.Settings.ReviveType]));
+            Controller.StateMachine.Execute(_reviveCommandsMap[Model.Settings.ReviveType]);
 
             if (Model.Settings.VipType == VipType.Off)
             {
                 if (Model.Settings.IsExplodeOnDeath)
                 {
-                    _commands.Add(Controller.StateMachine.Execute<ExplodeOnDeathCommand>());
+                    Controller.StateMachine.Execute<ExplodeOnDeathCommand>();
                 }
                 else
                 {
-                    _commands.Add(Controller.StateMachine.Execute<ButtonExplodeCommand>());
+                    Controller.StateMachine.Execute<ButtonExplodeCommand>();
                 }
             }
 
-            _commands.Add(Controller.StateMachine.Execute<DetectPlayerHitsCommand>());
+            Controller.StateMachine.Execute<DetectPlayerHitsCommand>();
 
             Model.AddObserver(this);
 
@@ -77,7 +76,7 @@ namespace LaserTag.Actor.UI.Game.States
 
             if (Model.Settings.VipType.IsHostage())
             {
-                _commands.Add(Controller.StateMachine.Execute<HostageCommand>());
+                Controller.StateMachine.Execute<HostageCommand>();
             }
         }
 
@@ -86,8 +85,6 @@ namespace LaserTag.Actor.UI.Game.States
             base.OnReleaseResources();
             Model.RemoveObserver(this);
             View.BtnBack.onClick.RemoveListener(OnEndGameClick);
-            // The commands this state started end with it, so a respawn does not run them twice.
-            _commands.ForEach(command => command.Terminate(false));
         }
 
         public void OnObjectChanged(Observable observable)
