@@ -43,6 +43,8 @@ namespace Tests.App
             var menu = AppKit.StartMenu(_folder);
             Assert.Equal((int) MenuState.MenuTabType.License, menu.View.TabNavigator.SelecedIndex);
             Assert.Equal(kServerDoesntRespond, AppKit.Panel(menu).TxtError.text);
+            Assert.False(menu.View.BtnSettings.gameObject.activeSelf);
+            Assert.False(menu.View.BtnToogle.gameObject.activeSelf);
 
             using (new RefusingLicenseServer())
             {
@@ -91,6 +93,7 @@ namespace Tests.App
             Assert.IsType<MenuPrepareState>(menu.StateMachine.State);
             Assert.Equal((int) MenuState.MenuTabType.FindDevice, menu.View.TabNavigator.SelecedIndex);
             Assert.True(menu.View.BtnSettings.gameObject.activeSelf);
+            Assert.True(menu.View.BtnToogle.gameObject.activeSelf);
             Assert.NotNull(AppModel.Instance.LicenseData.License);
         }
 

@@ -1,7 +1,7 @@
 /*
  * What the scenes held that the views' field types cannot tell: the tabs of the Menu and of the GameSettings
- * screen, in the order their tab types index them, and the Edge connection toggle of the scene views. Blank
- * placeholders fill the rest.
+ * screen, in the order their tab types index them, the Edge connection toggle of the scene views, and the controls
+ * that start hidden until the app's own code shows them. Blank placeholders fill the rest.
  */
 using System;
 using LaserTag.Actor.UI.Components;
@@ -24,6 +24,9 @@ namespace LaserTag.Actor.UI
 			if (null != menu)
 			{
 				menu.View.BtnToogle = EdgeConnectionToogle(menu.View.BtnToogle);
+				// Shown once the licence has passed.
+				menu.View.BtnToogle.gameObject.SetActive(false);
+				menu.View.BtnSettings.gameObject.SetActive(false);
 				// MenuState.MenuTabType: Empty, License, FindDevice, FindingDevice, StartGame.
 				SetTabs(menu.View.TabNavigator, null, typeof(PanelActivateLicense), null, null, null);
 			}
@@ -31,6 +34,8 @@ namespace LaserTag.Actor.UI
 			if (null != game)
 			{
 				game.View.BtnToogle = EdgeConnectionToogle(game.View.BtnToogle);
+				// Shown by the HostageCommand in the hostage modes.
+				game.View.BtnScan.gameObject.SetActive(false);
 			}
 			var settings = controller as GameSettingsSceneController;
 			if (null != settings)
