@@ -1,5 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
 using LaserTag.Edge.Client;
 using LaserTag.Edge.Client.Domain;
 using LaserTag.Edge.Client.Domain.Messages;
@@ -178,6 +185,35 @@ namespace Tests.EdgeClient
             Assert.Equal(new[] { EdgeClientState.Connecting, EdgeClientState.Initializing }, states.ToArray());
             _edge.Send("{\"Type\":\"CONNECTED\",\"Id\":\"2\"}");
             _edge.Until(() => client.State == EdgeClientState.Connected, "Connected again");
+        }
+
+        [DllImport("libc")]
+        static extern int readlink(string path, byte[] buffer, int size);
+
+        static int OpenSockets()
+        {
+            var buffer = new byte[64];
+            return Directory.GetFiles("/proc/self/fd").Count(fd => readlink(fd, buffer, buffer.Length) > 0 && Encoding.ASCII.GetString(buffer).StartsWith("socket:"));
+        }
+
+        // Each attempt on an Edge that no one listens on closes its socket before the next, a second later.
+        [Fact]
+        public void RetriesAnUnreachableEdgeWithoutKeepingASocketAnAttempt()
+        {
+            var closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            var endPoint = (IPEndPoint)closed.LocalEndpoint;
+            closed.Stop();
+            var sockets = OpenSockets();
+            var client = NewClient<LaserTag.Edge.Client.EdgeClient>();
+            client.Connect(endPoint, new EdgeClientConfiguration(EdgeClientType.Actor, "1.2", 4));
+            for (var i = 0; i < 6; i++)
+            {
+                Thread.Sleep(100);
+                PlayerLoop.Tick(1);
+            }
+            Assert.Equal(EdgeClientState.Connecting, client.State);
+            Assert.InRange(OpenSockets() - sockets, 0, 1);
         }
 
         // == The stub client

@@ -245,7 +245,9 @@ namespace Tests.EdgeUI
             gateway.Deactivate();
             _edge.Until(() => adapter.State == EdgeClientState.Disconnected, "Disconnected");
             Assert.True(endpoint == null);
+            Assert.Null(gateway.Endpoint);
             Assert.Equal(0, EdgeUIKit.AdapterListeners());
+            gateway.Deactivate();
         }
     }
 }

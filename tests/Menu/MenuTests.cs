@@ -112,6 +112,26 @@ namespace Tests.Menu
             MenuKit.Type(view, "InptRange", "101"); Assert.Equal(100, model.ExplosionRange);
         }
 
+        // An emptied input, or a number past int's range, keeps the value it had, and the input shows it again.
+        [Fact]
+        public void EnemySettings_EmptyOrHugeInputKeepsTheValue()
+        {
+            var view = MenuKit.EnemySettings(_folder);
+            var inputs = new[] { new[] { "InptHealths", "InptScorePerKill", "InptXpPerKill", "InptRespawnTime" }, new[] { "InptDamage", "InptRange", "InptRateOfFire" }, new[] { "InptDamage", "InptRange" } };
+            foreach (var tab in inputs)
+            {
+                foreach (var input in tab)
+                {
+                    var shown = MenuKit.Child<InputField>(view, input).text;
+                    MenuKit.Type(view, input, "");
+                    Assert.Equal(shown, MenuKit.Child<InputField>(view, input).text);
+                    MenuKit.Type(view, input, "99999999999");
+                    Assert.Equal(shown, MenuKit.Child<InputField>(view, input).text);
+                }
+                MenuKit.Next(view, 1);
+            }
+        }
+
         [Fact]
         public void Presets_NewSelectEditDelete()
         {

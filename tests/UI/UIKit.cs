@@ -60,6 +60,7 @@ namespace Tests.UI
             {
                 row = PrefabFactory.CreateInstance<RowProbe>();
                 row.GetComponent<LayoutElement>().preferredHeight = 40;
+                row.GetComponent<LayoutElement>().preferredWidth = 40;
                 Created++;
             }
             row.Index = rowIndex;

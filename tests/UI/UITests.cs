@@ -169,6 +169,29 @@ namespace Tests.UI
             Assert.Equal(2, content.GetComponentsInChildren<RowProbe>().Length);
         }
 
+        // Four rows of 40 with 10 between them, in a view 40 long that scrolls down or across: moving to the third page
+        // brings its start to the view's start, and the page number says so.
+        [Fact]
+        public void DynamicListMovesToAPageDownOrAcross()
+        {
+            foreach (var vertical in new[] { true, false })
+            {
+                var list = new GameObject("list").AddComponent<MGDynamicList>();
+                list.GetComponent<ScrollRect>().vertical = vertical;
+                ((RectTransform)list.transform).sizeDelta = vertical ? new Vector2(400, 40) : new Vector2(40, 400);
+                list.ListController = new RowSource { Count = 4 };
+                PlayerLoop.Tick(0.1f);
+                var content = list.GetComponent<ScrollRect>().content;
+                content.GetComponent<VerticalLayoutGroup>().spacing = 10;
+                list.InvalidateData();
+
+                var navigator = list.GetComponent<DynamicScrollRectPageNavigator>();
+                typeof(DynamicScrollRectPageNavigator).GetMethod("MoveToPage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(navigator, new object[] { 3 });
+                Assert.Equal(vertical ? new Vector2(0, 100) : new Vector2(-100, 0), content.anchoredPosition);
+                Assert.Equal(2, navigator.PageNumber);
+            }
+        }
+
         [Fact]
         public void ModelChangesReachTheViewOfTheCurrentModelOnly()
         {

@@ -41,10 +41,12 @@ namespace LaserTag.Edge.Client.States
             {
                 var socket = (Socket)_connectionResult.AsyncState;
                 // A connect that completes before BeginConnect returns leaves _connectionResult set;
-                // the socket it established is handed on, not closed.
-                if (socket != _socket && socket.IsAvailableAndConnected())
+                // the socket it established is handed on, not closed. A pending one is closed too; one
+                // closed after a failed attempt is no longer Connected, and is not polled.
+                if (socket != _socket)
                 {
-                    socket.Shutdown(SocketShutdown.Both);
+                    if (socket.Connected && socket.IsAvailableAndConnected())
+                        socket.Shutdown(SocketShutdown.Both);
                     socket.Close();
                 }
             }
@@ -92,6 +94,7 @@ namespace LaserTag.Edge.Client.States
             }
             catch
             {
+                ((Socket)ar.AsyncState).Close();
                 ScheduleConnect();
             }
         }

@@ -3,7 +3,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum AudioDataLoadState { Loaded = 2 }
+	public enum AudioDataLoadState { Loaded = 2, Failed = 3 }
 
 	public sealed partial class AudioClip : Object
 	{

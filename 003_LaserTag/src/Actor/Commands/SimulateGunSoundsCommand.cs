@@ -73,6 +73,8 @@ namespace LaserTag.Actor.Commands
 
             while(_sources[channel].clip.loadState != AudioDataLoadState.Loaded)
             {
+                if (_sources[channel].clip.loadState == AudioDataLoadState.Failed)
+                    yield break;
                 yield return new WaitForSeconds(0.1f);
             }
 

@@ -38,6 +38,7 @@ namespace LaserTag.Actor.Edge.Gateway
         {
             if (null != Endpoint)
                 Destroy (((EdgeEndpoint)Endpoint).gameObject);
+            Endpoint = null;
         }
 
         private void RecreateEndpoint ()

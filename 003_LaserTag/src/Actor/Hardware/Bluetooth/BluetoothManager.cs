@@ -9,7 +9,11 @@ namespace LaserTag.Actor.Hardware.Bluetooth
     {
         public BluetoothManager()
         {
+#if UNITY_EDITOR
+            _strategy = new UnityEditorBluetoothStrategy();
+#else
             _strategy = new AndroidBluetoothStrategy();
+#endif
             _devices = new List<BluetoothDeviceInfo>();
         }
 

@@ -87,6 +87,7 @@ namespace LaserTag.Actor.UI.Commands
 				}
 				catch
 				{
+					Thread.Sleep(200);
 				}
 			}
 		}

@@ -30,8 +30,11 @@ namespace LaserTag.Actor.UI.Debugs
 
 	    private string _message = string.Empty;
 
-        private readonly ConsoleParams _console;
-        private readonly ConsoleParams _protocol;
+        private ConsoleParams _console;
+        private ConsoleParams _protocol;
+
+	    private readonly object _logLock = new object();
+	    private Color _buttonColor = Color.white;
 
 		public enum DebugPanelState
 		{
@@ -48,6 +51,11 @@ namespace LaserTag.Actor.UI.Debugs
 
         public DebugPanel ()
         {
+        }
+
+        protected override void Init ()
+        {
+            base.Init ();
             _console = new ConsoleParams(Screen.width, Screen.height);
             _protocol = new ConsoleParams(Screen.width, Screen.height);
         }
@@ -113,6 +121,7 @@ namespace LaserTag.Actor.UI.Debugs
 
 	    private void OnGUI()
 	    {
+	        ButtonColor = _buttonColor;
 	        var width = 0.05f;
 	        var lastColor = GUI.backgroundColor;
 	        GUI.backgroundColor = Color.clear;
@@ -177,38 +186,41 @@ namespace LaserTag.Actor.UI.Debugs
                 var splited = outMessage.Split(new[] {"]:"}, StringSplitOptions.None);
                 var type = outMessage.Contains(" [Out]:") ? "[Out]:" : "[In]:";
                 outMessage = string.Format("LazerTag {0} {1}{2}", DateUtils.ToHHmmssFFF(DateTime.Now), type, splited[1]);
-                _protocol.Log += outMessage + "\n";
+                lock (_logLock) _protocol.Log += outMessage + "\n";
             }
         }
 
 		private void LogCallback (string condition, string stackTrace, LogType type)
 		{
-		    if (type == LogType.Log)
+		    lock (_logLock)
 		    {
-		        _console.Log += type.ToString() + ":\n" + condition + "\n";
-		        if (condition.Contains(" [Out]:") || condition.Contains(" [In]:"))
+		        if (type == LogType.Log)
 		        {
-                    var splited = condition.Split(new[] { "]:" }, StringSplitOptions.None);
-                    var t = condition.Contains(" [Out]:") ? "[Out]:" : "[In]:";
-                    condition = string.Format("LazerTag {0} {1}{2}", DateUtils.ToHHmmssFFF(DateTime.Now), t, splited[1]);
-                    _protocol.Log += condition + "\n";
-                }
-		    }
-		    else
-		    {
-                var ignore = !condition.Contains("A script behaviour has a different serialization layout when loading.");
-                if (ignore)
-                    _console.Log += type.ToString() + ":\n" + condition + "\n" + stackTrace + "\n";
+		            _console.Log += type.ToString() + ":\n" + condition + "\n";
+		            if (condition.Contains(" [Out]:") || condition.Contains(" [In]:"))
+		            {
+                        var splited = condition.Split(new[] { "]:" }, StringSplitOptions.None);
+                        var t = condition.Contains(" [Out]:") ? "[Out]:" : "[In]:";
+                        condition = string.Format("LazerTag {0} {1}{2}", DateUtils.ToHHmmssFFF(DateTime.Now), t, splited[1]);
+                        _protocol.Log += condition + "\n";
+                    }
+		        }
+		        else
+		        {
+                    var ignore = !condition.Contains("A script behaviour has a different serialization layout when loading.");
+                    if (ignore)
+                        _console.Log += type.ToString() + ":\n" + condition + "\n" + stackTrace + "\n";
 
-		        if (type == LogType.Warning && ButtonColor != Color.red)
-		            ButtonColor = Color.yellow;
-		        if (type != LogType.Log && type != LogType.Warning)
-		            ButtonColor = Color.red;
-		        if (ignore)
-		            SaveLogs();
-		    }
+		            if (type == LogType.Warning && _buttonColor != Color.red)
+		                _buttonColor = Color.yellow;
+		            if (type != LogType.Log && type != LogType.Warning)
+		                _buttonColor = Color.red;
+		            if (ignore)
+		                SaveLogs();
+		        }
 
-		    _console.NeedMoveToEnd = _console.Page == SplitByCountRows(_console.Log, kMaxCountLogSymbols).Length - 1;
+		        _console.NeedMoveToEnd = _console.Page == SplitByCountRows(_console.Log, kMaxCountLogSymbols).Length - 1;
+		    }
 		}
 
         private string[] SplitByCountRows(string strValue, int splitCountRows)
@@ -264,8 +276,8 @@ namespace LaserTag.Actor.UI.Debugs
 
             if (GUI.Button(new Rect(console.Width - 160, console.Height - 150, width, height), "Clear"))
             {
-                ButtonColor = Color.white;
-                console.Log = string.Empty;
+                _buttonColor = Color.white;
+                lock (_logLock) console.Log = string.Empty;
             }
 
             if (GUI.Button(new Rect(console.Width - 160, console.Height - 70, width, height), "Copy"))
@@ -282,7 +294,7 @@ namespace LaserTag.Actor.UI.Debugs
 
                 SaveLogs();
 
-                console.Log += "\nCopy success";
+                lock (_logLock) console.Log += "\nCopy success";
             }
         }
 
@@ -324,8 +336,8 @@ namespace LaserTag.Actor.UI.Debugs
 
             if (GUI.Button(new Rect(console.Width - 160, console.Height - 150, width, height), "Clear"))
             {
-                ButtonColor = Color.white;
-                console.Log = string.Empty;
+                _buttonColor = Color.white;
+                lock (_logLock) console.Log = string.Empty;
             }
 
             if (GUI.Button(new Rect(console.Width - 160, console.Height - 70, width, height), "Copy"))
@@ -341,7 +353,7 @@ namespace LaserTag.Actor.UI.Debugs
 
                 SaveLogs();
 
-                console.Log += "\nCopy success";
+                lock (_logLock) console.Log += "\nCopy success";
             }
         }
         

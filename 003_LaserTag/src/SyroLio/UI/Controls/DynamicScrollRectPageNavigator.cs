@@ -191,9 +191,9 @@ namespace SyroLio.UI.Controls {
 
     private void UpdatePageNumber() {
       int number = PageNumber;
-      var position = ScrollPosition;
+      var position = Area.vertical ? ScrollPosition : -ScrollPosition;
       PageNumber = 0;
-      while (position > 0 && PageNumber < _pageSizes.Count) {
+      while (position >= 0 && PageNumber < _pageSizes.Count) {
         position -= _pageSizes[PageNumber++] + VerticalLayoutGroup.spacing;
       }
       PageNumber--;
@@ -234,12 +234,11 @@ namespace SyroLio.UI.Controls {
       int newPosition = 0;
       for (int i = 0; i < PageNumber; i++) {
         newPosition += _pageSizes[i] * moveSign;
-        if (i != PageNumber - 1) {
-          newPosition += (int)VerticalLayoutGroup.spacing * moveSign;
-        }
+        newPosition += (int)VerticalLayoutGroup.spacing * moveSign;
       }
-      int maxPosition = Mathf.RoundToInt(TotalPageSize - GetComponent<RectTransform>().sizeDelta.y);
-      ScrollPosition = Math.Min(newPosition, maxPosition);
+      var size = GetComponent<RectTransform>().sizeDelta;
+      int maxPosition = Mathf.RoundToInt(TotalPageSize - (Area.vertical ? size.y : size.x));
+      ScrollPosition = Math.Min(newPosition * moveSign, maxPosition) * moveSign;
 
       UpdatePageNumber();
     }

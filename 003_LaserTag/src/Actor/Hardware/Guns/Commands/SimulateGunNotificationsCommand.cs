@@ -122,6 +122,7 @@ namespace LaserTag.Actor.Hardware.Guns.Commands
         {
             if (_messages.Count == 0 || !_messages[0].Contains(IN))
             {
+                FinishCommand(true);
                 return;
             }
 

@@ -21,6 +21,7 @@ namespace LaserTag.Actor.Hardware.Guns.States
 			{
 				Manager.DeviceReceived -= OnDeviceReceived;
 				Manager.DiscoverComplete -= OnDiscoverComplete;
+				FinishCommand(false);
 			}
 		}
 

@@ -19,7 +19,7 @@ namespace LaserTag.Actor.UI.Debugs.Networking
 
         public bool IsServerInitialized { get; private set; }
 
-        private void Destroy()
+        private void OnDestroy()
         {
             Network.Disconnect();
         }

@@ -117,6 +117,7 @@ namespace LaserTag.Actor.UI.Debugs.Networking
                 Destroy(_networking);
                 _networking = null;
             }
+            StateMachine.ApplyState<StateCommand>();
             ScheduleUpdate(1);
         }
 

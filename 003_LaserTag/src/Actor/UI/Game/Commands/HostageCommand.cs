@@ -34,6 +34,8 @@ namespace LaserTag.Actor.UI.Game.Commands
             View.BtnScan.gameObject.SetActive(false);
             View.BtnScan.onClick.RemoveAllListeners();
 
+            if (View.CameraBehaviour.IsActive)
+                View.CameraBehaviour.SwitchCameraEnabling();
             View.CameraBehaviour.QrCodeDecoded -= OnQrCodeDecoded;
         }
 

@@ -34,7 +34,10 @@ namespace LaserTag.Actor.UI.Game.States
 
         private void OnMessagesSendedFault(StateCommand command)
         {
-             Controller.StateMachine.Execute<TimeCommand>(2).AsyncToken.AddResponder(new Responder<StateCommand>(OnWaitTimeFinish));
+            if (IsRunning)
+            {
+                Controller.StateMachine.Execute<TimeCommand>(2).AsyncToken.AddResponder(new Responder<StateCommand>(OnWaitTimeFinish));
+            }
         }
 
         private void OnWaitTimeFinish(StateCommand obj)

@@ -85,7 +85,10 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditHealths (string value)
 		{
-			int health = Convert.ToInt32 (value);
+			int health;
+			if (!int.TryParse (value, out health)) {
+				health = Model.Health;
+			}
 			health = Mathf.Clamp (health, 1, 400);
 			Model.Health = health;
 			Model.SetChanged ();
@@ -93,7 +96,10 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndScorePerKill (string value)
 		{
-			int point = Convert.ToInt32 (value);
+			int point;
+			if (!int.TryParse (value, out point)) {
+				point = Model.Points;
+			}
 			Model.Points = point;
 			Model.SetChanged ();
 		}
@@ -106,14 +112,20 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndXpPerKill (string value)
 		{
-			int xp = Convert.ToInt32 (value);
+			int xp;
+			if (!int.TryParse (value, out xp)) {
+				xp = Model.Xp;
+			}
 			Model.Xp = xp;
 			Model.SetChanged ();
 		}
 
 		private void OnEndRespawnTime (string value)
 		{
-			int respawnTime = Convert.ToInt32 (value);
+			int respawnTime;
+			if (!int.TryParse (value, out respawnTime)) {
+				respawnTime = Model.RespawnTime;
+			}
 			respawnTime = Mathf.Clamp (respawnTime, 0, 999);
 			Model.RespawnTime = respawnTime;
 			Model.SetChanged ();

@@ -46,7 +46,10 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditDamage (string value)
 		{
-			int damage = Convert.ToInt32 (value);
+			int damage;
+			if (!int.TryParse (value, out damage)) {
+				damage = Model.ExplosionDamage;
+			}
 			damage = Mathf.Clamp (damage, 1, 255);
 			Model.ExplosionDamage = damage;
 			Model.SetChanged ();
@@ -54,7 +57,10 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditRange (string value)
 		{
-			int rage = Convert.ToInt32 (value);
+			int rage;
+			if (!int.TryParse (value, out rage)) {
+				rage = Model.ExplosionRange;
+			}
 			rage = Mathf.Clamp (rage, 0, 100);
 			Model.ExplosionRange = rage;
 			Model.SetChanged ();

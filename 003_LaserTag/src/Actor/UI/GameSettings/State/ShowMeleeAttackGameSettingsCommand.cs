@@ -54,7 +54,10 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditDamage (string value)
 		{
-			int damage = Convert.ToInt32 (value);
+			int damage;
+			if (!int.TryParse (value, out damage)) {
+				damage = Model.MeleeDamage;
+			}
 			damage = Mathf.Clamp (damage, 1, 255);
 			Model.MeleeDamage = damage;
 			Model.SetChanged ();
@@ -62,7 +65,10 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditRange (string value)
 		{
-			int rage = Convert.ToInt32 (value);
+			int rage;
+			if (!int.TryParse (value, out rage)) {
+				rage = Model.MeleeRange;
+			}
 			rage = Mathf.Clamp (rage, 0, 100);
 			Model.MeleeRange = rage;
 			Model.SetChanged ();
@@ -70,7 +76,10 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditRateOfFire (string value)
 		{
-			int rof = Convert.ToInt32 (value);
+			int rof;
+			if (!int.TryParse (value, out rof)) {
+				rof = Model.MeleeRateOfFire;
+			}
 			rof = Mathf.Clamp (rof, 5, 120);
 			Model.MeleeRateOfFire = rof;
 			Model.SetChanged ();

@@ -76,6 +76,12 @@ namespace LaserTag.Actor.UI.Scenes.TestEdgeConnection
             ClientAdapter.StateChanged += OnEdgeClientStateChanged;
         }
 
+        protected override void OnReleaseResources()
+        {
+            base.OnReleaseResources();
+            ClientAdapter.StateChanged -= OnEdgeClientStateChanged;
+        }
+
         private void OnEdgeClientStateChanged()
         {
         }

@@ -61,6 +61,11 @@ namespace LaserTag.Actor.UI.Game.Commands.MeleeActivationCommands
 
         private void OnShakeSuccess(StateCommand command)
         {
+            if (!IsRunning)
+            {
+                return;
+            }
+
             if (View.GoSwingAttack.activeInHierarchy)
             {
                 View.GoSwingAttack.ShakeRotation(new Vector3(0, 0, 10), 1, 0);

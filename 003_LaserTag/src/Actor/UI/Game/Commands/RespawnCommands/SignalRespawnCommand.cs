@@ -31,7 +31,10 @@ namespace LaserTag.Actor.UI.Game.Commands.RespawnCommands
 
         private void OnDelaySuccess(StateCommand command)
         {
-            MonoSingleton<GunManager>.Instance.MessageReceived += OnMessageReceived;
+            if (IsRunning)
+            {
+                MonoSingleton<GunManager>.Instance.MessageReceived += OnMessageReceived;
+            }
         }
 
         private void OnMessageReceived(IMessage message)
