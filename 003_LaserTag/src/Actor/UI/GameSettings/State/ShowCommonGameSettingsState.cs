@@ -85,10 +85,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditHealths (string value)
 		{
-			int health;
-			if (!int.TryParse (value, out health)) {
-				health = Model.Health;
-			}
+			int health = ParseOr (value, Model.Health);
 			health = Mathf.Clamp (health, 1, 400);
 			Model.Health = health;
 			Model.SetChanged ();
@@ -96,10 +93,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndScorePerKill (string value)
 		{
-			int point;
-			if (!int.TryParse (value, out point)) {
-				point = Model.Points;
-			}
+			int point = ParseOr (value, Model.Points);
 			Model.Points = point;
 			Model.SetChanged ();
 		}
@@ -112,20 +106,14 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndXpPerKill (string value)
 		{
-			int xp;
-			if (!int.TryParse (value, out xp)) {
-				xp = Model.Xp;
-			}
+			int xp = ParseOr (value, Model.Xp);
 			Model.Xp = xp;
 			Model.SetChanged ();
 		}
 
 		private void OnEndRespawnTime (string value)
 		{
-			int respawnTime;
-			if (!int.TryParse (value, out respawnTime)) {
-				respawnTime = Model.RespawnTime;
-			}
+			int respawnTime = ParseOr (value, Model.RespawnTime);
 			respawnTime = Mathf.Clamp (respawnTime, 0, 999);
 			Model.RespawnTime = respawnTime;
 			Model.SetChanged ();

@@ -46,10 +46,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditDamage (string value)
 		{
-			int damage;
-			if (!int.TryParse (value, out damage)) {
-				damage = Model.ExplosionDamage;
-			}
+			int damage = ParseOr (value, Model.ExplosionDamage);
 			damage = Mathf.Clamp (damage, 1, 255);
 			Model.ExplosionDamage = damage;
 			Model.SetChanged ();
@@ -57,10 +54,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditRange (string value)
 		{
-			int rage;
-			if (!int.TryParse (value, out rage)) {
-				rage = Model.ExplosionRange;
-			}
+			int rage = ParseOr (value, Model.ExplosionRange);
 			rage = Mathf.Clamp (rage, 0, 100);
 			Model.ExplosionRange = rage;
 			Model.SetChanged ();

@@ -54,10 +54,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditDamage (string value)
 		{
-			int damage;
-			if (!int.TryParse (value, out damage)) {
-				damage = Model.MeleeDamage;
-			}
+			int damage = ParseOr (value, Model.MeleeDamage);
 			damage = Mathf.Clamp (damage, 1, 255);
 			Model.MeleeDamage = damage;
 			Model.SetChanged ();
@@ -65,10 +62,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditRange (string value)
 		{
-			int rage;
-			if (!int.TryParse (value, out rage)) {
-				rage = Model.MeleeRange;
-			}
+			int rage = ParseOr (value, Model.MeleeRange);
 			rage = Mathf.Clamp (rage, 0, 100);
 			Model.MeleeRange = rage;
 			Model.SetChanged ();
@@ -76,10 +70,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditRateOfFire (string value)
 		{
-			int rof;
-			if (!int.TryParse (value, out rof)) {
-				rof = Model.MeleeRateOfFire;
-			}
+			int rof = ParseOr (value, Model.MeleeRateOfFire);
 			rof = Mathf.Clamp (rof, 5, 120);
 			Model.MeleeRateOfFire = rof;
 			Model.SetChanged ();

@@ -35,6 +35,13 @@ namespace LaserTag.Actor.UI.GameSettings.State
 		protected GameSettingsModel Model
 		{get {return Controller.SettingModel;}}
 
+		// The number typed, or the current value when the text is empty or not an int.
+		protected static int ParseOr(string value, int current)
+		{
+			int result;
+			return int.TryParse(value, out result) ? result : current;
+		}
+
 		protected abstract void OnBackClick();
 		protected abstract void OnNextClick();
 	}
