@@ -1,9 +1,6 @@
 /*
  * Supplies an MGDynamicList with its row count and with a row component for each index.
  */
-using UnityEngine;
-using UnityEngine.UI;
-
 using SyroLio.Core;
 
 namespace SyroLio.UI.Controls
