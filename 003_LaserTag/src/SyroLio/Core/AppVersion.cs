@@ -91,9 +91,7 @@ namespace SyroLio.Core
 
 		static AppVersion()
 		{
-			var path = Application.dataPath;
-
-			FilePath = BuildStandaloneTargetFilePath(path);
+			FilePath = BuildStandaloneTargetFilePath(Application.dataPath);
 		}
 
 		private static string BuildStandaloneTargetFilePath(string dataPath)
