@@ -96,8 +96,8 @@ namespace SyroLio.Core
 
 		private static string BuildStandaloneTargetFilePath(string dataPath)
 		{
-			string filePath = Path.Combine(dataPath, "Resources");
-			return Path.Combine(filePath, FILE_NAME);
+			string resourcesPath = Path.Combine(dataPath, "Resources");
+			return Path.Combine(resourcesPath, FILE_NAME);
 		}
 
 		public static string FilePath { get; private set; }
