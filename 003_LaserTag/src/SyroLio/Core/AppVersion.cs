@@ -15,10 +15,10 @@ namespace SyroLio.Core
 		{
 			get
 			{
-				string result = get(BUILD_NUMBER, "0");
-				int returns = 0;
-				int.TryParse(result, out returns);
-				return returns;
+				string text = get(BUILD_NUMBER, "0");
+				int buildNumber = 0;
+				int.TryParse(text, out buildNumber);
+				return buildNumber;
 			}
 		}
 
