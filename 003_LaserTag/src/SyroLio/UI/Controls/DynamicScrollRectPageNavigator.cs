@@ -190,7 +190,7 @@ namespace SyroLio.UI.Controls {
     }
 
     private void UpdatePageNumber() {
-      int number = PageNumber;
+      int previousPageNumber = PageNumber;
       var position = Area.vertical ? ScrollPosition : -ScrollPosition;
       PageNumber = 0;
       while (position >= 0 && PageNumber < _pageSizes.Count) {
@@ -199,7 +199,7 @@ namespace SyroLio.UI.Controls {
       PageNumber--;
       PageNumber = Mathf.Clamp(PageNumber, 0, TotalPages - 1);
 
-      if (number != PageNumber) {
+      if (previousPageNumber != PageNumber) {
         Changed.SafeInvoke(this);
       }
     }
