@@ -14,7 +14,7 @@ namespace LaserTag.Actor.Edge.WiFi
 {
     public sealed class WiFiClientAdapter : MonoSingleton<WiFiClientAdapter>, IStateMachineContainer
     {
-        public static readonly EdgeClientConfiguration ClientConfiguration = new EdgeClientConfiguration(EdgeClientType.Actor, AppConfig.ClienVersion, 4, EdgeClientSerializationType.MeliorLibJson);
+        public static readonly EdgeClientConfiguration ClientConfiguration = new EdgeClientConfiguration(EdgeClientType.Actor, AppConfig.ClienVersion, AppConfig.EdgeProtocolVersion, EdgeClientSerializationType.MeliorLibJson);
 
         static WiFiClientAdapter()
         {
