@@ -18,37 +18,37 @@ namespace LaserTag.Actor.Domain.Settings
 
 		public string Name;
 
-		[Range(1, 400)]
+		[Range(GameSettingsConfig.MIN_HEALTHS_VALUE, GameSettingsConfig.MAX_HEALTHS_VALUE)]
 		public int Health;
 		public RespawnType Respawn;
-		[Range(0, 999)]
+		[Range(GameSettingsConfig.MIN_RESPAWN_TIME, GameSettingsConfig.MAX_RESPAWN_TIME)]
 		public int RespawnTime;
 
-		[Range(1, 255)]
+		[Range(GameSettingsConfig.MIN_DAMAGE_VALUE, GameSettingsConfig.MAX_DAMAGE_VALUE)]
 		public int MeleeDamage;
 
-		[Range(0, 100)]
+		[Range(GameSettingsConfig.MIN_RANGE_VALUE, GameSettingsConfig.MAX_RANGE_VALUE)]
 		public int MeleeRange;
 
 		public MeleeActivationType MeleeActivationType;
 
-		[Range(0, 60)]
+		[Range(GameSettingsConfig.MIN_DURATION_VALUE, GameSettingsConfig.MAX_DURATION_VALUE)]
 		public int MeleeDuration;
 
 		public bool IsUsedLedOnAttack;
 		public bool IsImmuneToMeleeAttack;
 
-		[Range(5, 120)]
+		[Range(GameSettingsConfig.MIN_RATE_OF_FIRE_VALUE, GameSettingsConfig.MAX_RATE_OF_FIRE_VALUE)]
 		public int MeleeRateOfFire;
 
 		public IRDirection MeleeDirection;
 
 		public bool IsExplodeOnDeath;
 
-		[Range(1, 255)]
+		[Range(GameSettingsConfig.MIN_DAMAGE_VALUE, GameSettingsConfig.MAX_DAMAGE_VALUE)]
 		public int ExplosionDamage;
 
-		[Range(0, 100)]
+		[Range(GameSettingsConfig.MIN_RANGE_VALUE, GameSettingsConfig.MAX_RANGE_VALUE)]
 		public int ExplosionRange;
 
 		public IRDirection ExplosionDirection;
