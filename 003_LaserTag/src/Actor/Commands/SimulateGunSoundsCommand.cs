@@ -60,14 +60,14 @@ namespace LaserTag.Actor.Commands
 
         IEnumerator PlaySound(string name, int channel , int volume)
         {
-            string cacheDir = Path.Combine(Application.streamingAssetsPath, string.Format("Sounds/{0}.wav", name));
+            string soundPath = Path.Combine(Application.streamingAssetsPath, string.Format("Sounds/{0}.wav", name));
             
-            if (!cacheDir.Contains("file://"))
+            if (!soundPath.Contains("file://"))
             {
-                cacheDir = "file://" + cacheDir;
+                soundPath = "file://" + soundPath;
             }
             
-            WWW www = new WWW(cacheDir);                                           
+            WWW www = new WWW(soundPath);                                           
             yield return www;
             _sources[channel].clip = www.GetAudioClip(false, true);
 
