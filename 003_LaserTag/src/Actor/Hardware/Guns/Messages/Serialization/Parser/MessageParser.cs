@@ -56,14 +56,14 @@ namespace LaserTag.Actor.Hardware.Guns.Messages.Serialization.Parser
 
 		private TMessage CreateByType(string messageType)
 		{
-			var notification = default(TMessage);
+			var message = default(TMessage);
 			var type = ParseType(messageType);
 			if(type.HasValue)
 			{
-				notification = CreateMessage(type.Value);
+				message = CreateMessage(type.Value);
 			}
 
-			return notification;
+			return message;
 		}
 
 		private TMessage CreateMessage(TMessageType type)
@@ -94,11 +94,11 @@ namespace LaserTag.Actor.Hardware.Guns.Messages.Serialization.Parser
 			}
 		}
 
-		private List<DeserializationParameterDescriptor> GetOrderedParameters(object notification)
+		private List<DeserializationParameterDescriptor> GetOrderedParameters(object message)
 		{
 			var parameters = new List<DeserializationParameterDescriptor>();
 
-			var fields = notification.GetType().GetFields(flags);
+			var fields = message.GetType().GetFields(flags);
 			foreach(var field in fields)
 			{
 				var attr = field.GetCustomAttributes(
@@ -118,7 +118,7 @@ namespace LaserTag.Actor.Hardware.Guns.Messages.Serialization.Parser
 				{
 					throw new ArgumentException(
 						string.Format("Wrong configuration of parameters order (attribute '{0}') in message '{1}'",
-						typeof(MessageParameterAttribute).Name, notification.GetType().Name));
+						typeof(MessageParameterAttribute).Name, message.GetType().Name));
 				}
 				return result;
 			});
