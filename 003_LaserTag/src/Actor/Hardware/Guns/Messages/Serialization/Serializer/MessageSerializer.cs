@@ -34,8 +34,7 @@ namespace LaserTag.Actor.Hardware.Guns.Messages.Serialization.Serializer
 			var parameters = GetOrderedParameters(message);
 			var serializedParameters = SerializeParameters(parameters);
 			var serializedMessageType = SerializeMessageType((TMessage)message);
-			var result = string.Format("{0}{1},{2}{3}{4}", ProtocolMessages.HEADER, serializedMessageType, serializedParameters, ProtocolMessages.FOOTER, ProtocolMessages.TAIL);
-			return result;
+			return string.Format("{0}{1},{2}{3}{4}", ProtocolMessages.HEADER, serializedMessageType, serializedParameters, ProtocolMessages.FOOTER, ProtocolMessages.TAIL);
 		}
 
 		private List<SerializationParameterDescriptor> GetOrderedParameters(object message)
@@ -82,8 +81,7 @@ namespace LaserTag.Actor.Hardware.Guns.Messages.Serialization.Serializer
 				tempFormat.Append(string.Format("{{{0}}}{1}", item.Index, ProtocolMessages.DELIMETER));
 			}
 			var resultFormat = tempFormat.ToString();
-			var resultString = string.Format(resultFormat, parameterValues.ToArray());
-			return resultString;
+			return string.Format(resultFormat, parameterValues.ToArray());
 		}
 
 		private string SerializeParameterValue(object parameter)
