@@ -79,7 +79,7 @@ namespace LaserTag.Actor.States
 			var linkstream = new WWW(path);
 			yield return linkstream;
 
-			AppConfig.Sound = Config<SoundConfig, JSonSerializationPolicy>.Load(StorageType.Streaming, "Sounds", new System.IO.MemoryStream(linkstream.bytes));
+			AppConfig.Sound = Config<SoundConfig, JSonSerializationPolicy>.Load(StorageType.Streaming, SoundConfig.FILE_NAME, new System.IO.MemoryStream(linkstream.bytes));
 
 			FinishCommand(true);
 		}
