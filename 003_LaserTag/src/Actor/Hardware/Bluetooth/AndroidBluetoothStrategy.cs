@@ -13,13 +13,13 @@ namespace LaserTag.Actor.Hardware.Bluetooth
 
         public override void Start()
         {
-            using (var bluetoothManager = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                if (bluetoothManager != null)
+                if (unityPlayer != null)
                 {
                     MonoLog.Log(MonoLogChannel.Bluetooth, "BluetoothManager plugin found");
                 }
-                _activityObject = bluetoothManager.GetStatic<AndroidJavaObject>("currentActivity");
+                _activityObject = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
                 if (_activityObject != null)
                 {
                     MonoLog.Log(MonoLogChannel.Bluetooth, "BluetoothManager class instance obtained");
