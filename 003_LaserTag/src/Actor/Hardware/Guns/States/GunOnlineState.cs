@@ -39,7 +39,7 @@ namespace LaserTag.Actor.Hardware.Guns.States
 			var buffer = _buffer + message;
 			_buffer = string.Empty;
 
-			var result = null as Messages.Serialization.MessageService.ParseResult;
+			Messages.Serialization.MessageService.ParseResult result = null;
 			try
 			{
 				result = Messages.Serialization.MessageService.Parse(buffer);
