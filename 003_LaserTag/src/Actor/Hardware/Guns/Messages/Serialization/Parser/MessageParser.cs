@@ -78,9 +78,9 @@ namespace LaserTag.Actor.Hardware.Guns.Messages.Serialization.Parser
 			return default(TMessage);
 		}
 
-		private void ParseParameters(List<string> values, object obj)
+		private void ParseParameters(List<string> values, object message)
 		{
-			List<DeserializationParameterDescriptor> orderedParameters = GetOrderedParameters(obj);
+			List<DeserializationParameterDescriptor> orderedParameters = GetOrderedParameters(message);
 
 			for(int i = 0; i < values.Count; i++)
 			{
@@ -90,7 +90,7 @@ namespace LaserTag.Actor.Hardware.Guns.Messages.Serialization.Parser
 				var value = values[i];
 				var parameterDescriptor = orderedParameters[i];
 				var parsedValue = ParseParameterValue(value, parameterDescriptor);
-				obj.GetType().InvokeMember(parameterDescriptor.FieldInfo.Name, BindingFlags.SetField, null, obj, new object[] { parsedValue });
+				message.GetType().InvokeMember(parameterDescriptor.FieldInfo.Name, BindingFlags.SetField, null, message, new object[] { parsedValue });
 			}
 		}
 
