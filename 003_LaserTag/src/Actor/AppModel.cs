@@ -38,7 +38,7 @@ namespace LaserTag.Actor
         [XmlIgnore]
         public GameSettingsModel DefaultPreset
         {
-            get { return Presets.FirstOrDefault(temp => !temp.IsPreset); }
+            get { return Presets.FirstOrDefault(preset => !preset.IsPreset); }
         }
 
         [XmlIgnore]

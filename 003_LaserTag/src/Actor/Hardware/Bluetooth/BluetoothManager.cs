@@ -55,7 +55,7 @@ namespace LaserTag.Actor.Hardware.Bluetooth
             var device = new BluetoothDeviceInfo(message.Split(';')[0],
                 message.Split(';')[1]);
 
-            if (_devices.Find((temp) => { return temp.MacAddress.Equals(device.MacAddress);}) == null)
+            if (_devices.Find((knownDevice) => { return knownDevice.MacAddress.Equals(device.MacAddress);}) == null)
             {
                 _devices.Add(device);
             }
