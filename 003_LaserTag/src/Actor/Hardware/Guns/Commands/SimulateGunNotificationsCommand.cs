@@ -61,10 +61,10 @@ namespace LaserTag.Actor.Hardware.Guns.Commands
 
         private bool ParseMessages(string data)
         {
-            var split = data.Split('\n');
+            var lines = data.Split('\n');
             var currentMessage = string.Empty;
 
-            foreach (var line in split)
+            foreach (var line in lines)
             {
                 if (line.Contains("Protocol") || line.Length < 2)
                 {
