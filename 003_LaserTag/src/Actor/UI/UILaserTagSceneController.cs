@@ -1,5 +1,4 @@
 using System;
-using LaserTag.Actor.Domain;
 using LaserTag.Actor.Domain.Settings;
 using SyroLio.Core;
 using SyroLio.UI;

@@ -1,4 +1,3 @@
-using UnityEngine;
 using SyroLio.Core;
 
 namespace LaserTag.Actor.UI

@@ -3,9 +3,7 @@
 using SyroLio.Core;
 using UnityEngine;
 using System.Threading;
-using SyroLio.UI;
 using ZXing;
-using SyroLio.Utils;
 
 #endregion
 

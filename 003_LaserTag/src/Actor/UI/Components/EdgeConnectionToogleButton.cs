@@ -3,11 +3,7 @@
 using LaserTag.Actor.UI.PopUps.ConnectToEdge;
 using SyroLio.Core;
 using SyroLio.UI;
-using SyroLio.Utils;
-using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UObject = UnityEngine.Object;
 
 #endregion
 

@@ -1,12 +1,10 @@
 using System;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
 using LaserTag.Actor.Domain;
 using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Hardware.Guns.Domain;
-using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 using SyroLio.Core;
 using SyroLio.Data;

@@ -1,6 +1,5 @@
 #region Usings
 
-using LaserTag.GlobalServer;
 using SyroLio.Core;
 using SyroLio.UI.Diagnostics;
 using UnityEngine;

@@ -1,10 +1,7 @@
 using LaserTag.Actor.UI.Menu.State;
 using SyroLio.UI;
-using UnityEngine.UI;
-using LaserTag.Actor.UI.Components;
 using UnityEngine;
 using LaserTag.Actor.Triggers;
-using LaserTag.Actor.UI.Menu.MenuElements;
 
 namespace LaserTag.Actor.UI.Menu
 {

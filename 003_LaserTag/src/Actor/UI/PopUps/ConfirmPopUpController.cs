@@ -1,4 +1,3 @@
-using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,20 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LaserTag.Actor.Domain;
 using LaserTag.Actor.Domain.Settings;
-using LaserTag.Actor.Services;
 using LaserTag.Actor.Triggers;
-using LaserTag.Actor.UI.GameSettings;
-using LaserTag.Actor.UI.GameSettings.State;
 using LaserTag.Actor.UI.Presets.Items;
 using LaserTag.Actor.UI.Presets.States;
 using SyroLio.Core;
 using SyroLio.UI;
-using SyroLio.UI.Commands;
 using SyroLio.UI.Controls;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace LaserTag.Actor.UI.Presets {
 		[UISceneName("Presets")]

@@ -1,5 +1,4 @@
 using SyroLio.UI;
-using SyroLio.UI.Commands;
 using SyroLio.UI.Controls;
 using UnityEngine;
 using UnityEngine.UI;

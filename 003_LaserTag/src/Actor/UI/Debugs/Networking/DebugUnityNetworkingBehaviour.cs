@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using SyroLio.Core;
-
 namespace LaserTag.Actor.UI.Debugs.Networking
 {
     [RequireComponent(typeof(NetworkView))]

@@ -1,14 +1,7 @@
-using UnityEngine;
 using Core = SyroLio.Core;
-using LaserTag.Actor.Services;
-using LaserTag.Actor.Domain;
-using LaserTag.Actor.Hardware;
-using LaserTag.Actor.UI.PopUps;
-using SyroLio.UI;
 using System.Net.Sockets;
 using System.Net;
 using System.IO;
-using LaserTag.Actor.UI.Game;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace LaserTag.Actor.UI.Debugs.Networking

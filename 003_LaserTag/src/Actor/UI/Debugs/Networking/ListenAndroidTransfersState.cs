@@ -1,18 +1,7 @@
 using UnityEngine;
 using Core = SyroLio.Core;
-using System;
-using LaserTag.Actor.Services;
-using LaserTag.Actor.Domain;
-using LaserTag.Actor.Hardware;
-using LaserTag.Actor.UI.PopUps;
-using SyroLio.UI;
-using System.Net.Sockets;
-using LaserTag.Actor.UI.Game;
-using System.Runtime.Serialization.Formatters.Binary;
 using LaserTag.Actor.Hardware.Guns;
-using LaserTag.Actor.Edge.WiFi;
 using LaserTag.Actor.Hardware.Bluetooth;
-using LaserTag.Actor.States;
 
 namespace LaserTag.Actor.UI.Debugs.Networking
 {

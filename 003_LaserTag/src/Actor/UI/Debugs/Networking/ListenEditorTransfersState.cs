@@ -1,13 +1,5 @@
-using UnityEngine;
 using Core = SyroLio.Core;
 using System;
-using LaserTag.Actor.Services;
-using LaserTag.Actor.Domain;
-using LaserTag.Actor.Hardware;
-using LaserTag.Actor.UI.PopUps;
-using SyroLio.UI;
-using System.Net.Sockets;
-using System.Runtime.Serialization.Formatters.Binary;
 using LaserTag.Actor.Hardware.Bluetooth;
 using LaserTag.Actor.States;
 

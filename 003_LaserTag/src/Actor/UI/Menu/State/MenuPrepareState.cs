@@ -2,10 +2,6 @@ using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Hardware.Bluetooth;
 using LaserTag.Actor.Services;
 using SyroLio.Core;
-using SyroLio.UI;
-using UnityEngine.Events;
-using UnityEngine;
-using System;
 
 namespace LaserTag.Actor.UI.Menu.State
 {

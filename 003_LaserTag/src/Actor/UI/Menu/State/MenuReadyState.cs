@@ -1,9 +1,5 @@
 using LaserTag.Actor.UI.GameSettings;
 using LaserTag.Actor.UI.Game;
-using SyroLio.UI;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
 using LaserTag.Actor.UI.GameSettings.State;
 using LaserTag.Actor.UI.Presets;
 

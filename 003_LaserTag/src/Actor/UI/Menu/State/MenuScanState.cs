@@ -1,6 +1,5 @@
 using System;
 using LaserTag.Actor.Hardware.Guns;
-using LaserTag.Actor.Hardware.Bluetooth;
 using SyroLio.Core;
 
 namespace LaserTag.Actor.UI.Menu.State

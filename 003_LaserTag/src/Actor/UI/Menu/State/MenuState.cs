@@ -1,7 +1,6 @@
 using LaserTag.Actor.UI.PopUps;
 using SyroLio.UI;
 using UnityEngine;
-using UnityEngine.Events;
 
 namespace LaserTag.Actor.UI.Menu.State
 {

@@ -1,6 +1,5 @@
 using System;
 using LaserTag.Actor.Domain.Settings;
-using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,13 +1,8 @@
-using LaserTag.Actor.Domain;
 using LaserTag.Actor.Domain.Settings;
 using LaserTag.Actor.Services;
 using LaserTag.Actor.UI.GameSettings;
 using LaserTag.Actor.UI.GameSettings.State;
 using LaserTag.Actor.UI.Menu;
-using SyroLio.Core;
-using SyroLio.UI;
-using SyroLio.UI.Commands;
-using SyroLio.UI.Controls;
 
 namespace LaserTag.Actor.UI.Presets.States {
 		public sealed class PresetsReadyState : PresetsState {

@@ -1,5 +1,3 @@
-using SyroLio.Core;
-
 namespace LaserTag.Actor.UI.Presets.States {
 		public abstract class PresetsState : UILaserTagState<PresetsSceneController> {
 				protected PresetsSceneView View {

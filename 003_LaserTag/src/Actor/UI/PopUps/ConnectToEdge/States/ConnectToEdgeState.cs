@@ -1,4 +1,3 @@
-using System;
 using LaserTag.Actor.Edge.WiFi;
 using SyroLio.Core;
 using UnityEngine;
