@@ -148,7 +148,7 @@ namespace LaserTag.Actor.UI.Debugs
 
 	        var screenWidth = Screen.width;
 	        var screenHeight = Screen.height;
-            GUI.Box(new Rect(50, 40, screenWidth - kMaxCountLogSymbols, screenHeight - 50), "Debug Panel");
+            GUI.Box(new Rect(50, 40, screenWidth - 100, screenHeight - 50), "Debug Panel");
 
             GUILayout.BeginArea(new Rect(60, 60, screenWidth - 120, screenHeight - 200));
             GUILayout.BeginHorizontal();
