@@ -17,7 +17,7 @@ namespace LaserTag.Actor.UI.Debugs
 	[CustomInitializedMono]
 	public class DebugPanel : MonoSingleton<DebugPanel>
 	{
-		private const int kMaxCountLogSymbols = 100;
+		private const int kMaxCountLogRows = 100;
 
 		private DebugPanelState _state;
 		private DebugPanelPage _currentPage;
@@ -217,7 +217,7 @@ namespace LaserTag.Actor.UI.Debugs
 		                SaveLogs();
 		        }
 
-		        _console.NeedMoveToEnd = _console.Page == SplitByCountRows(_console.Log, kMaxCountLogSymbols).Length - 1;
+		        _console.NeedMoveToEnd = _console.Page == SplitByCountRows(_console.Log, kMaxCountLogRows).Length - 1;
 		    }
 		}
 
@@ -242,7 +242,7 @@ namespace LaserTag.Actor.UI.Debugs
 
             console.Scroll = GUILayout.BeginScrollView(console.Scroll);
 
-            var results = SplitByCountRows(console.Log, kMaxCountLogSymbols);
+            var results = SplitByCountRows(console.Log, kMaxCountLogRows);
 
             if (console.NeedMoveToEnd)
             {
@@ -302,7 +302,7 @@ namespace LaserTag.Actor.UI.Debugs
 
             console.Scroll = GUILayout.BeginScrollView(console.Scroll);
 
-            var results = SplitByCountRows(console.Log, kMaxCountLogSymbols);
+            var results = SplitByCountRows(console.Log, kMaxCountLogRows);
 
             if (console.NeedMoveToEnd)
             {
