@@ -205,15 +205,15 @@ namespace LaserTag.Actor.UI.Debugs
 		        }
 		        else
 		        {
-                    var ignore = !condition.Contains("A script behaviour has a different serialization layout when loading.");
-                    if (ignore)
+                    var shouldLog = !condition.Contains("A script behaviour has a different serialization layout when loading.");
+                    if (shouldLog)
                         _console.Log += type.ToString() + ":\n" + condition + "\n" + stackTrace + "\n";
 
 		            if (type == LogType.Warning && _buttonColor != Color.red)
 		                _buttonColor = Color.yellow;
 		            if (type != LogType.Log && type != LogType.Warning)
 		                _buttonColor = Color.red;
-		            if (ignore)
+		            if (shouldLog)
 		                SaveLogs();
 		        }
 
