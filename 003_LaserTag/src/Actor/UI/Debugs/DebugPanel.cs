@@ -198,8 +198,8 @@ namespace LaserTag.Actor.UI.Debugs
 		            if (condition.Contains(" [Out]:") || condition.Contains(" [In]:"))
 		            {
                         var splited = condition.Split(new[] { "]:" }, StringSplitOptions.None);
-                        var t = condition.Contains(" [Out]:") ? "[Out]:" : "[In]:";
-                        condition = string.Format("LazerTag {0} {1}{2}", DateUtils.ToHHmmssFFF(DateTime.Now), t, splited[1]);
+                        var direction = condition.Contains(" [Out]:") ? "[Out]:" : "[In]:";
+                        condition = string.Format("LazerTag {0} {1}{2}", DateUtils.ToHHmmssFFF(DateTime.Now), direction, splited[1]);
                         _protocol.Log += condition + "\n";
                     }
 		        }
@@ -281,12 +281,12 @@ namespace LaserTag.Actor.UI.Debugs
             if (GUI.Button(new Rect(console.Width - 160, console.Height - 70, width, height), "Copy"))
             {
                 var type = typeof(GUIUtility);
-                var p = console.Log + "\n\nProtocol\n" + _protocol.Log;
+                var copyText = console.Log + "\n\nProtocol\n" + _protocol.Log;
                 var property = type.GetProperty("systemCopyBuffer", BindingFlags.NonPublic | BindingFlags.Static);
-                property.SetValue(null, p, null);
+                property.SetValue(null, copyText, null);
 
                 var editor = new TextEditor();
-                editor.text = p;
+                editor.text = copyText;
                 editor.SelectAll();
                 editor.Copy();
 
