@@ -224,11 +224,11 @@ namespace LaserTag.Actor.UI.Debugs
         private string[] SplitByCountRows(string strValue, int splitCountRows)
         {
             var rows = strValue.Split(new[]{'\n'});
-            var result = (int)Mathf.Ceil((float)rows.Length/(float)splitCountRows);
-            result = Mathf.Max(1, result);
+            var pageCount = (int)Mathf.Ceil((float)rows.Length/(float)splitCountRows);
+            pageCount = Mathf.Max(1, pageCount);
 
-            var results = new string[result];
-            for (var i = 0; i < result ; i++)
+            var results = new string[pageCount];
+            for (var i = 0; i < pageCount ; i++)
             {
                 results[i] = string.Join("\n", rows, i * splitCountRows, Mathf.Min(splitCountRows, rows.Length - i * splitCountRows));     
             }
