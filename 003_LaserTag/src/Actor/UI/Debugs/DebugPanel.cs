@@ -224,7 +224,7 @@ namespace LaserTag.Actor.UI.Debugs
         private string[] SplitByCountRows(string strValue, int splitCountRows)
         {
             var rows = strValue.Split(new[]{'\n'});
-            var pageCount = (int)Mathf.Ceil((float)rows.Length/(float)splitCountRows);
+            var pageCount = (int)Mathf.Ceil((float)rows.Length/splitCountRows);
             pageCount = Mathf.Max(1, pageCount);
 
             var results = new string[pageCount];
