@@ -38,8 +38,7 @@ namespace LaserTag.Actor.UI.Debugs
 
 		public override string ToString()
 		{
-			var isDebug = string.IsNullOrEmpty(_version) || _version.Equals("0") ? " (Debug)" : string.Empty;
-			return isDebug;
+			return string.IsNullOrEmpty(_version) || _version.Equals("0") ? " (Debug)" : string.Empty;
 		}
 	}
 }
