@@ -90,8 +90,7 @@ namespace LaserTag.Actor.UI.Debugs.Networking
 
         public NetworkConnectionError CreateServer(int port)
         {
-            var error = Network.InitializeServer(2, port, false);
-            return error;
+            return Network.InitializeServer(2, port, false);
         }
     }
 }
