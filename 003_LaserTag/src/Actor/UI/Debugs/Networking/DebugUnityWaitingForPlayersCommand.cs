@@ -16,7 +16,7 @@ namespace LaserTag.Actor.UI.Debugs.Networking
         public DebugUnityWaitingForPlayersCommand()
         {
             _updClient = new UdpClient();
-            _endPoint = new IPEndPoint(IPAddress.Parse("224.0.0.224"), 24025);
+            _endPoint = new IPEndPoint(IPAddress.Parse(EditorToAndroidTransfer.SERVER_BROADCAST_GROUP), EditorToAndroidTransfer.SERVER_BROADCAST_PORT);
         }
 
 
