@@ -15,7 +15,7 @@ namespace LaserTag.Actor.UI.Presets {
 		[WaitForAppReadyTrigger]
 		public sealed class PresetsSceneController : UILaserTagSceneController, IMGDynamicListController {
 				public List<GameSettingsModel> Model {
-						get { return (AppModel.Instance.Presets).Where((preset) => preset.IsPreset).OrderBy((preset) => preset.Name).ToList(); }
+						get { return AppModel.Instance.Presets.Where((preset) => preset.IsPreset).OrderBy((preset) => preset.Name).ToList(); }
 				}
 
 				public Action<GameSettingsModel> PresetSelected;
