@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using LaserTag.Actor.Configs;
 using LaserTag.Actor.Domain;
 using SyroLio.Data;

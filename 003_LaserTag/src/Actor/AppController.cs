@@ -1,5 +1,4 @@
 using System;
-using LaserTag.Actor.Configs;
 using LaserTag.Actor.States;
 using SyroLio.Core;
 using UnityEngine;

@@ -5,7 +5,6 @@ using LaserTag.Actor.UI.Menu;
 using SyroLio.Core;
 using SyroLio.UI;
 using SyroLio.UI.Commands;
-using UnityEngine;
 
 namespace LaserTag.Actor.Commands
 {

@@ -1,7 +1,5 @@
-using System;
 using System.Collections;
 using System.IO;
-using LaserTag.Actor.Configs;
 using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Services;
 using SyroLio.Core;

@@ -2,7 +2,6 @@ using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 using SyroLio.Data;
 using SyroLio.Data.Serialization;
-using UnityEngine;
 
 namespace LaserTag.Actor.Configs
 {

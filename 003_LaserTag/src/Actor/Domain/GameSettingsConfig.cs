@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LaserTag.Actor.Configs;
 using SyroLio.Data;
 using SyroLio.Data.Serialization;
 

@@ -2,7 +2,6 @@
 
 using LaserTag.Actor.Commands;
 using SyroLio.Core;
-using SyroLio.UI;
 
 #endregion
 

@@ -2,7 +2,6 @@ using LaserTag.Actor.Edge.Gateway.Enpoints;
 using LaserTag.Actor.Edge.Gateway.Enpoints.WiFi;
 using SyroLio.Core;
 using SyroLio.Extentions;
-using UnityEngine;
 
 namespace LaserTag.Actor.Edge.Gateway
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SyroLio.Core;
-using UnityEngine;
 
 namespace LaserTag.Actor.Hardware.Bluetooth
 {

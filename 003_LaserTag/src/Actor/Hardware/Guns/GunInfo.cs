@@ -1,6 +1,5 @@
 using LaserTag.Actor.Hardware.Bluetooth;
 
-using SyroLio.Core;
 using SyroLio.Domain;
 
 namespace LaserTag.Actor.Hardware.Guns

@@ -3,7 +3,6 @@
 using System.Text;
 using LaserTag.Actor.Hardware.Bluetooth;
 using LaserTag.Actor.Hardware.Guns.Messages.Serialization;
-using SyroLio.Core;
 
 #endregion
 

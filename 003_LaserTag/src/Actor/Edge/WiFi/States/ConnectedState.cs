@@ -1,6 +1,4 @@
-using LaserTag.Actor.Commands;
 using LaserTag.Actor.Edge.WiFi.States.Core;
-using LaserTag.Actor.Edge.WiFi.States;
 using LaserTag.Actor.Edge.WiFi;
 
 namespace LaserTag.Actor.Edge.WiFi.States

@@ -1,6 +1,5 @@
 using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.States;
-using SyroLio.Core;
 
 namespace LaserTag.Actor.Hardware.Guns.Commands
 {

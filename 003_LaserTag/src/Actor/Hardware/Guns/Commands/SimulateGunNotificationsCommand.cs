@@ -5,7 +5,6 @@ using System.IO;
 using LaserTag.Actor.Hardware.Bluetooth;
 using LaserTag.Actor.Hardware.Guns.States;
 using LaserTag.Actor.Hardware.Guns.Messages.Serialization;
-using SyroLio.Core;
 using SyroLio.Utils;
 using UnityEngine;
 

@@ -3,7 +3,6 @@
  * as 5 to 7 and 63 to 94. No member is 0, so default(UBoxActionType) and an unset field match no
  * name, and casting an unlisted integer also yields an unnamed value.
  */
-using LaserTag.Actor.Hardware.Guns.Messages.Serialization;
 
 namespace LaserTag.Actor.Hardware.Guns.Domain
 {

@@ -3,7 +3,6 @@
 using LaserTag.Actor.Hardware.Bluetooth;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
-using SyroLio.Core;
 
 #endregion
 

@@ -1,6 +1,5 @@
 #region Usings
 
-using LaserTag.Actor.Domain.Settings;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 using SyroLio.Core;
 using SyroLio.Utils;

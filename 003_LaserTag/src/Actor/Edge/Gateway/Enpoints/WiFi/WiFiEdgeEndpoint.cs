@@ -3,7 +3,6 @@ using LaserTag.Actor.Edge.Domain;
 using LaserTag.Actor.Edge.WiFi;
 using LaserTag.Edge.Client.Domain.Actor.Messages.In.Notifications.Core;
 using SyroLio.Core;
-using UnityEngine;
 
 namespace LaserTag.Actor.Edge.Gateway.Enpoints.WiFi
 {

@@ -5,8 +5,6 @@ using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.Messages.Serialization.Parser;
 using LaserTag.Actor.Hardware.Guns.Messages.Serialization.Serializer;
 
-using UnityEngine;
-
 namespace LaserTag.Actor.Hardware.Guns.Messages.Serialization
 {	
 	public sealed class MessageService 

@@ -1,6 +1,3 @@
-using System;
-
-
 namespace LaserTag.Actor.Hardware.Guns.Domain.Messages.Notifications
 {
     public abstract class Notification : IMessage, INotification

@@ -1,6 +1,4 @@
-using System;
 using UnityEngine;
-using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 
 namespace LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests
 {

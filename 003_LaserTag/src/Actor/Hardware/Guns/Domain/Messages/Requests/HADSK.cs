@@ -1,5 +1,3 @@
-using LaserTag.Actor.Hardware.Guns.Domain.Messages;
-
 namespace LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests
 {
     public sealed class HADSK : Request

@@ -6,8 +6,6 @@ using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 
 using SyroLio.Utils;
 
-using UnityEngine;
-
 namespace LaserTag.Actor.Hardware.Guns.Messages.Serialization.Parser
 {
 	public abstract class MessageParser<TMessage, TMessageType> : IMessageParser

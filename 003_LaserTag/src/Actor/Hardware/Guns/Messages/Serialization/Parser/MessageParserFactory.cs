@@ -1,4 +1,3 @@
-using LaserTag.Actor.Hardware.Guns.Domain.Messages.Notifications;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 
 using UnityEngine;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 
 using LaserTag.Actor.Hardware.Guns.Domain.Messages;
-using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 
 using UnityEngine;
 

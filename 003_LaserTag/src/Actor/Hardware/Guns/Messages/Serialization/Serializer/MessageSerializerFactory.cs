@@ -2,8 +2,6 @@ using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Notifications;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 
-using UnityEngine;
-
 namespace LaserTag.Actor.Hardware.Guns.Messages.Serialization.Serializer
 {
 	public static class MessageSerializerFactory
