@@ -48,8 +48,8 @@ namespace LaserTag.Actor.UI.GameSettings.Elements
                 CmbxRespawnType.CreateList<ComboBoxItem>(Enum.GetNames(typeof(RespawnType)), (int)model.Respawn);
                 CmbxReviveAbility.CreateList<ComboBoxItem>(Enum.GetNames(typeof(ReviveType)), (int)model.ReviveType);
 
-                _txtHelthsRange.text = string.Format(TEXT_RANGE_OFF_HEALTHS, 1, 400);
-                _txtRespawnTimeRange.text = string.Format(TEXT_RANGE_OFF_RESPAWN_TIME, 0, 999);
+                _txtHelthsRange.text = string.Format(TEXT_RANGE_OFF_HEALTHS, GameSettingsConfig.MIN_HEALTHS_VALUE, GameSettingsConfig.MAX_HEALTHS_VALUE);
+                _txtRespawnTimeRange.text = string.Format(TEXT_RANGE_OFF_RESPAWN_TIME, GameSettingsConfig.MIN_RESPAWN_TIME, GameSettingsConfig.MAX_RESPAWN_TIME);
             }
         }
 

@@ -64,10 +64,10 @@ namespace LaserTag.Actor.UI.GameSettings.Elements
 						model.MeleeDirection.GetValueIndex ());
 					CmbxActivation.CreateList<ComboBoxItem> (System.Enum.GetNames(typeof(MeleeActivationType)),
 						model.MeleeActivationType.GetValueIndex ());
-					CmbxDuration.CreateList<ComboBoxItem> (GetNamesForDuration (0, 60), model.MeleeDuration);
-					_txtDamageRange.text = string.Format (TEXT_RANGE_OFF_DAMAGE, 1, 255);
-					_txtRangeRange.text = string.Format (TEXT_RANGE_OFF_RANGE, 0, 100);
-					_txtRateOfFireRange.text = string.Format (TEXT_RANGE_OFF_RATE_OF_FIRE, 5, 120);
+					CmbxDuration.CreateList<ComboBoxItem> (GetNamesForDuration (GameSettingsConfig.MIN_DURATION_VALUE, GameSettingsConfig.MAX_DURATION_VALUE), model.MeleeDuration);
+					_txtDamageRange.text = string.Format (TEXT_RANGE_OFF_DAMAGE, GameSettingsConfig.MIN_DAMAGE_VALUE, GameSettingsConfig.MAX_DAMAGE_VALUE);
+					_txtRangeRange.text = string.Format (TEXT_RANGE_OFF_RANGE, GameSettingsConfig.MIN_RANGE_VALUE, GameSettingsConfig.MAX_RANGE_VALUE);
+					_txtRateOfFireRange.text = string.Format (TEXT_RANGE_OFF_RATE_OF_FIRE, GameSettingsConfig.MIN_RATE_OF_FIRE_VALUE, GameSettingsConfig.MAX_RATE_OF_FIRE_VALUE);
 				}
 			}
 		}
