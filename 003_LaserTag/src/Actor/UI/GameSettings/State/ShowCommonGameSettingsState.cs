@@ -86,7 +86,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 		private void OnEndEditHealths (string value)
 		{
 			int health = ParseOr (value, Model.Health);
-			health = Mathf.Clamp (health, 1, 400);
+			health = Mathf.Clamp (health, GameSettingsConfig.MIN_HEALTHS_VALUE, GameSettingsConfig.MAX_HEALTHS_VALUE);
 			Model.Health = health;
 			Model.SetChanged ();
 		}
@@ -114,7 +114,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 		private void OnEndRespawnTime (string value)
 		{
 			int respawnTime = ParseOr (value, Model.RespawnTime);
-			respawnTime = Mathf.Clamp (respawnTime, 0, 999);
+			respawnTime = Mathf.Clamp (respawnTime, GameSettingsConfig.MIN_RESPAWN_TIME, GameSettingsConfig.MAX_RESPAWN_TIME);
 			Model.RespawnTime = respawnTime;
 			Model.SetChanged ();
 		}

@@ -47,7 +47,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 		private void OnEndEditDamage (string value)
 		{
 			int damage = ParseOr (value, Model.ExplosionDamage);
-			damage = Mathf.Clamp (damage, 1, 255);
+			damage = Mathf.Clamp (damage, GameSettingsConfig.MIN_DAMAGE_VALUE, GameSettingsConfig.MAX_DAMAGE_VALUE);
 			Model.ExplosionDamage = damage;
 			Model.SetChanged ();
 		}
@@ -55,7 +55,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 		private void OnEndEditRange (string value)
 		{
 			int rage = ParseOr (value, Model.ExplosionRange);
-			rage = Mathf.Clamp (rage, 0, 100);
+			rage = Mathf.Clamp (rage, GameSettingsConfig.MIN_RANGE_VALUE, GameSettingsConfig.MAX_RANGE_VALUE);
 			Model.ExplosionRange = rage;
 			Model.SetChanged ();
 		}

@@ -55,7 +55,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 		private void OnEndEditDamage (string value)
 		{
 			int damage = ParseOr (value, Model.MeleeDamage);
-			damage = Mathf.Clamp (damage, 1, 255);
+			damage = Mathf.Clamp (damage, GameSettingsConfig.MIN_DAMAGE_VALUE, GameSettingsConfig.MAX_DAMAGE_VALUE);
 			Model.MeleeDamage = damage;
 			Model.SetChanged ();
 		}
@@ -63,7 +63,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 		private void OnEndEditRange (string value)
 		{
 			int rage = ParseOr (value, Model.MeleeRange);
-			rage = Mathf.Clamp (rage, 0, 100);
+			rage = Mathf.Clamp (rage, GameSettingsConfig.MIN_RANGE_VALUE, GameSettingsConfig.MAX_RANGE_VALUE);
 			Model.MeleeRange = rage;
 			Model.SetChanged ();
 		}
@@ -71,7 +71,7 @@ namespace LaserTag.Actor.UI.GameSettings.State
 		private void OnEndEditRateOfFire (string value)
 		{
 			int rof = ParseOr (value, Model.MeleeRateOfFire);
-			rof = Mathf.Clamp (rof, 5, 120);
+			rof = Mathf.Clamp (rof, GameSettingsConfig.MIN_RATE_OF_FIRE_VALUE, GameSettingsConfig.MAX_RATE_OF_FIRE_VALUE);
 			Model.MeleeRateOfFire = rof;
 			Model.SetChanged ();
 		}
