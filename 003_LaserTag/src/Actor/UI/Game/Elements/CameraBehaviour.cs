@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using LaserTag.Actor.Domain;
 using LaserTag.Actor.Services;
 using LaserTag.Actor.UI.Commands;
 using SyroLio.Core;
@@ -161,7 +162,7 @@ namespace LaserTag.Actor.UI.Game.Elements
 			QrCodeDecoded.SafeInvoke((command as DecodeQrCodeCommand).DecodedMessage);
 			IsActive = false;
 
-			MonoSingleton<SoundManager>.Instance.PlaySound("U24");
+			MonoSingleton<SoundManager>.Instance.PlaySound(SoundName.kQRCodeDetected);
 		}
 
 		private void StartScan()
