@@ -35,7 +35,7 @@ namespace LaserTag.Actor.UI.GameSettings.Elements
 
             if (null != model)
             {
-                CmbxDirection.CreateList<ComboBoxItem>(Enum.GetNames(typeof(IRDirection)), ((System.Enum)model.ExplosionDirection).GetValueIndex());
+                CmbxDirection.CreateList<ComboBoxItem>(Enum.GetNames(typeof(IRDirection)), model.ExplosionDirection.GetValueIndex());
                 _txtDamageRange.text = string.Format(TEXT_RANGE_OFF_DAMAGE, GameSettingsConfig.MIN_DAMAGE_VALUE, GameSettingsConfig.MAX_DAMAGE_VALUE);
                 _txtRangeRange.text = string.Format(TEXT_RANGE_OFF_RANGE, GameSettingsConfig.MIN_RANGE_VALUE, GameSettingsConfig.MAX_RANGE_VALUE);
             }

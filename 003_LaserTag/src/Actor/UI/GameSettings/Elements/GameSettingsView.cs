@@ -32,7 +32,7 @@ namespace LaserTag.Actor.UI.GameSettings.Elements
 
             if (null != model)
             {
-                CmbxSensivity.CreateList<ComboBoxItem>(Enum.GetNames(typeof(AccelerometerSensitivity)), ((System.Enum)model.Sensitivity).GetValueIndex());
+                CmbxSensivity.CreateList<ComboBoxItem>(Enum.GetNames(typeof(AccelerometerSensitivity)), model.Sensitivity.GetValueIndex());
 
                 CmbxVip.CreateList<ComboBoxItem>(VipTypeExtensions.VipModeNames, VipTypeExtensions.VipModeIndex(model.VipType));
 
