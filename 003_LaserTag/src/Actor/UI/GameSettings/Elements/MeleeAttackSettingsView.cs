@@ -58,17 +58,14 @@ namespace LaserTag.Actor.UI.GameSettings.Elements
 		{
 			base.OnApplyModel (model);
 			if (null != model) {
-				base.OnApplyModel(model);
-				if (null != model) {
-					CmbxDirection.CreateList<ComboBoxItem> (System.Enum.GetNames (typeof(Hardware.Guns.Domain.IRDirection)),
-						model.MeleeDirection.GetValueIndex ());
-					CmbxActivation.CreateList<ComboBoxItem> (System.Enum.GetNames(typeof(MeleeActivationType)),
-						model.MeleeActivationType.GetValueIndex ());
-					CmbxDuration.CreateList<ComboBoxItem> (GetNamesForDuration (GameSettingsConfig.MIN_DURATION_VALUE, GameSettingsConfig.MAX_DURATION_VALUE), model.MeleeDuration);
-					_txtDamageRange.text = string.Format (TEXT_RANGE_OFF_DAMAGE, GameSettingsConfig.MIN_DAMAGE_VALUE, GameSettingsConfig.MAX_DAMAGE_VALUE);
-					_txtRangeRange.text = string.Format (TEXT_RANGE_OFF_RANGE, GameSettingsConfig.MIN_RANGE_VALUE, GameSettingsConfig.MAX_RANGE_VALUE);
-					_txtRateOfFireRange.text = string.Format (TEXT_RANGE_OFF_RATE_OF_FIRE, GameSettingsConfig.MIN_RATE_OF_FIRE_VALUE, GameSettingsConfig.MAX_RATE_OF_FIRE_VALUE);
-				}
+				CmbxDirection.CreateList<ComboBoxItem> (System.Enum.GetNames (typeof(Hardware.Guns.Domain.IRDirection)),
+					model.MeleeDirection.GetValueIndex ());
+				CmbxActivation.CreateList<ComboBoxItem> (System.Enum.GetNames(typeof(MeleeActivationType)),
+					model.MeleeActivationType.GetValueIndex ());
+				CmbxDuration.CreateList<ComboBoxItem> (GetNamesForDuration (GameSettingsConfig.MIN_DURATION_VALUE, GameSettingsConfig.MAX_DURATION_VALUE), model.MeleeDuration);
+				_txtDamageRange.text = string.Format (TEXT_RANGE_OFF_DAMAGE, GameSettingsConfig.MIN_DAMAGE_VALUE, GameSettingsConfig.MAX_DAMAGE_VALUE);
+				_txtRangeRange.text = string.Format (TEXT_RANGE_OFF_RANGE, GameSettingsConfig.MIN_RANGE_VALUE, GameSettingsConfig.MAX_RANGE_VALUE);
+				_txtRateOfFireRange.text = string.Format (TEXT_RANGE_OFF_RATE_OF_FIRE, GameSettingsConfig.MIN_RATE_OF_FIRE_VALUE, GameSettingsConfig.MAX_RATE_OF_FIRE_VALUE);
 			}
 		}
 
