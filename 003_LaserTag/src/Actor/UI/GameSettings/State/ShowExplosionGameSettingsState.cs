@@ -54,9 +54,9 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditRange (string value)
 		{
-			int rage = ParseOr (value, Model.ExplosionRange);
-			rage = Mathf.Clamp (rage, GameSettingsConfig.MIN_RANGE_VALUE, GameSettingsConfig.MAX_RANGE_VALUE);
-			Model.ExplosionRange = rage;
+			int range = ParseOr (value, Model.ExplosionRange);
+			range = Mathf.Clamp (range, GameSettingsConfig.MIN_RANGE_VALUE, GameSettingsConfig.MAX_RANGE_VALUE);
+			Model.ExplosionRange = range;
 			Model.SetChanged ();
 		}
 

@@ -62,9 +62,9 @@ namespace LaserTag.Actor.UI.GameSettings.State
 
 		private void OnEndEditRange (string value)
 		{
-			int rage = ParseOr (value, Model.MeleeRange);
-			rage = Mathf.Clamp (rage, GameSettingsConfig.MIN_RANGE_VALUE, GameSettingsConfig.MAX_RANGE_VALUE);
-			Model.MeleeRange = rage;
+			int range = ParseOr (value, Model.MeleeRange);
+			range = Mathf.Clamp (range, GameSettingsConfig.MIN_RANGE_VALUE, GameSettingsConfig.MAX_RANGE_VALUE);
+			Model.MeleeRange = range;
 			Model.SetChanged ();
 		}
 
