@@ -38,8 +38,8 @@ namespace LaserTag.Actor.UI.GameSettings.State
 					_subView.InptName.placeholder.GetComponent <Text> ().text = kInsertName;
 					return;
 				}
-				var presetWithName = AppModel.Instance.Presets.Find (delegate(GameSettingsModel temp) {
-					return !temp.Equals (Controller.SettingModel) && temp.Name.Equals (_subView.InptName.text);
+				var presetWithName = AppModel.Instance.Presets.Find (delegate(GameSettingsModel preset) {
+					return !preset.Equals (Controller.SettingModel) && preset.Name.Equals (_subView.InptName.text);
 				});
 				if (null != presetWithName) {
 					UIManager.ShowWarningDialog (kNameAlreadyExists);
