@@ -40,7 +40,7 @@ namespace LaserTag.Actor.UI.Game.States
             }
         }
 
-        private void OnWaitTimeFinish(StateCommand obj)
+        private void OnWaitTimeFinish(StateCommand command)
         {
             GunManager.Instance.SendMessagesToGun(CreateMessages()).AddResponder(new Responder<StateCommand>(OnMessagesSended, OnMessagesSendedFault));
         }
