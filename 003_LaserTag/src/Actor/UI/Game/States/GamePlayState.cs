@@ -23,13 +23,13 @@ namespace LaserTag.Actor.UI.Game.States
 
         static GamePlayState()
         {
-            var dict = new Dictionary<MeleeActivationType, Type>();
-            dict.Add(MeleeActivationType.Auto, typeof(AutoMeleeActivationCommand));
-            dict.Add(MeleeActivationType.Button, typeof(ButtonMeleeActivationCommand));
-            dict.Add(MeleeActivationType.Hit, typeof(HitMeleeActivationCommand));
-            dict.Add(MeleeActivationType.Accelerometer, typeof(AccelerometerMeleeActivationCommand));
+            var meleeActivationMap = new Dictionary<MeleeActivationType, Type>();
+            meleeActivationMap.Add(MeleeActivationType.Auto, typeof(AutoMeleeActivationCommand));
+            meleeActivationMap.Add(MeleeActivationType.Button, typeof(ButtonMeleeActivationCommand));
+            meleeActivationMap.Add(MeleeActivationType.Hit, typeof(HitMeleeActivationCommand));
+            meleeActivationMap.Add(MeleeActivationType.Accelerometer, typeof(AccelerometerMeleeActivationCommand));
 
-            _meleeActivationCommandsMap = dict;
+            _meleeActivationCommandsMap = meleeActivationMap;
 
             var reviveMap = new Dictionary<ReviveType, Type>();
             reviveMap.Add(ReviveType.Off, typeof(DisableReviveActivationCommand));
