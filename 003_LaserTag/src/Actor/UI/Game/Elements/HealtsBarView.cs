@@ -37,7 +37,7 @@ namespace LaserTag.Actor.UI.Game.Elements
 		private int _currentDivisionNumber;
 		private int _targetDivisionNumber;
 
-		private float _delayStep;
+		private float _valuePerDivision;
 
 		public HealtsBarView()
 		{
@@ -47,7 +47,7 @@ namespace LaserTag.Actor.UI.Game.Elements
 		public void SetValue(int value, int maxValue,
 							 bool withAnim = true)
 		{
-			_delayStep = maxValue / (float)DIVISION_NUMBER;
+			_valuePerDivision = maxValue / (float)DIVISION_NUMBER;
 			SetValue(value, withAnim);
 		}
 
@@ -129,7 +129,7 @@ namespace LaserTag.Actor.UI.Game.Elements
 
 		private void CalculateTargetDivisionNumber(int value)
 		{
-			_targetDivisionNumber = Mathf.FloorToInt(value / _delayStep);
+			_targetDivisionNumber = Mathf.FloorToInt(value / _valuePerDivision);
 			_targetDivisionNumber = Mathf.Clamp(_targetDivisionNumber, 0, DIVISION_NUMBER - 1);
 		}
 
