@@ -7,7 +7,7 @@ namespace LaserTag.Actor.UI.Game.Commands.MeleeActivationCommands
 {
     internal sealed class AccelerometerMeleeActivationCommand : MeleeActivationCommand
     {
-        private bool   _isPressed;
+        private bool   _isListening;
         private Vector3 _acceleration;
         private float _time;
         private float _speed;
@@ -24,7 +24,7 @@ namespace LaserTag.Actor.UI.Game.Commands.MeleeActivationCommands
         {
             base.OnStart(args);
 
-            _isPressed         = false;
+            _isListening         = false;
             _durationTime = 0;
             _speed = 0.0f;
             _detectionSpeed = AppConfig.GameSettigsConfig.AccelerometerSensitivitiesSpeedMap[Model.Settings.Sensitivity];
@@ -39,7 +39,7 @@ namespace LaserTag.Actor.UI.Game.Commands.MeleeActivationCommands
         protected override void OnReleaseResources()
         {
             base.OnReleaseResources();
-            _isPressed = false;
+            _isListening = false;
             if (null != View.GoSwingAttack)
             {
                 View.GoSwingAttack.SetActive(false);
@@ -48,7 +48,7 @@ namespace LaserTag.Actor.UI.Game.Commands.MeleeActivationCommands
         
         private void StartToListenAccelerometer()
         {
-            if (!_isPressed)
+            if (!_isListening)
             {
 
                 _time = Time.timeSinceLevelLoad;
@@ -56,7 +56,7 @@ namespace LaserTag.Actor.UI.Game.Commands.MeleeActivationCommands
                 _speed = 0.0f;
             }
             View.GoSwingAttack.SetActive(true);
-            _isPressed         = true;
+            _isListening         = true;
         }
 
         private void OnShakeSuccess(StateCommand command)
@@ -76,7 +76,7 @@ namespace LaserTag.Actor.UI.Game.Commands.MeleeActivationCommands
 
         private void StopListenAccelerometer()
         {
-            _isPressed = false;
+            _isListening = false;
             View.GoSwingAttack.SetActive(false);
         }
 
@@ -88,7 +88,7 @@ namespace LaserTag.Actor.UI.Game.Commands.MeleeActivationCommands
         protected override void OnUpdate()
         {
             base.OnUpdate();
-            if (!_isPressed)
+            if (!_isListening)
             {
                 return;
             }
