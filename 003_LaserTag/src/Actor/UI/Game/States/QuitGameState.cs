@@ -13,13 +13,13 @@ namespace LaserTag.Actor.UI.Game.States
 {
     internal sealed class QuitGameState : GameState
     {
-        private Type _type;
+        private Type _sceneControllerType;
 
         protected override void OnStart(object[] args)
         {
             base.OnStart(args);
 
-            _type = (Type)args[0];
+            _sceneControllerType = (Type)args[0];
 
             if (View.CameraBehaviour.IsActive)
             {
@@ -33,7 +33,7 @@ namespace LaserTag.Actor.UI.Game.States
         {
             if (IsRunning)
             {
-                UIManager.Load(_type);
+                UIManager.Load(_sceneControllerType);
             }
         }
 
@@ -41,7 +41,7 @@ namespace LaserTag.Actor.UI.Game.States
         {
             if (IsRunning)
             {
-                UIManager.Load(_type);
+                UIManager.Load(_sceneControllerType);
             }
         }
 
