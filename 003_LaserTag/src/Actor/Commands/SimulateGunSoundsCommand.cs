@@ -1,6 +1,5 @@
 using System.Collections;
 using System.IO;
-using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Services;
 using SyroLio.Core;
 using UnityEngine;

@@ -1,15 +1,6 @@
-using LaserTag.Actor.Hardware.Bluetooth;
-using LaserTag.Actor.Hardware.Guns;
-using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
-using LaserTag.Actor.Services;
-using LaserTag.Actor.UI.Commands;
 using LaserTag.Actor.UI.Components;
-using LaserTag.Actor.UI.Game.Commands;
-using LaserTag.Actor.UI.Game.Commands.MeleeActivationCommands;
 using LaserTag.Actor.UI.Game.Elements;
-using SyroLio.Core;
 using SyroLio.UI;
-using SyroLio.UI.Commands;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,3 @@
-using LaserTag.Actor.Services;
-using SyroLio.Core;
-using UnityEngine;
-
 namespace LaserTag.Actor.UI.Game
 {
     internal abstract class GameStateAndCommandBaseState : UILaserTagState<GameSceneController>

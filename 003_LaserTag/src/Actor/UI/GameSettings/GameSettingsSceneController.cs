@@ -1,7 +1,6 @@
 using SyroLio.Core;
 using SyroLio.UI;
 using UnityEngine;
-using LaserTag.Actor.Domain;
 using LaserTag.Actor.Triggers;
 using LaserTag.Actor.Domain.Settings;
 using LaserTag.Actor.UI.Menu;

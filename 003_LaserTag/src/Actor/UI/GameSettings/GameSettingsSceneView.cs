@@ -1,5 +1,4 @@
 using LaserTag.Actor.UI.Components;
-using LaserTag.Actor.UI.GameSettings.Elements;
 using SyroLio.UI;
 using SyroLio.UI.Controls;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using LaserTag.Actor.Edge.WiFi.States.Core;
-using LaserTag.Actor.Edge.WiFi;
 
 namespace LaserTag.Actor.Edge.WiFi.States
 {

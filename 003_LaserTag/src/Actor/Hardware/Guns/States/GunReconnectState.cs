@@ -1,8 +1,5 @@
 #region Usings
 
-using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
-using SyroLio.Core;
-using SyroLio.Utils;
 
 #endregion
 

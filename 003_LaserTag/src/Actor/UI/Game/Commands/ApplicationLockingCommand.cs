@@ -1,8 +1,5 @@
-using LaserTag.Edge.Client;
 using SyroLio.UI;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 namespace LaserTag.Actor.UI.Game.Commands
 {

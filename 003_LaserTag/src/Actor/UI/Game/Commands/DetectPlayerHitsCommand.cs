@@ -1,19 +1,14 @@
 using System;
-using UnityEngine;
-using SyroLio.UI;
 using SyroLio.Core;
 using SyroLio.Utils;
 using LaserTag.Actor.Services;
-using LaserTag.Actor.UI.Game.Elements;
 using LaserTag.Actor.Domain;
 using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Hardware.Guns.Domain;
-using LaserTag.Edge.Client;
 using LaserTag.Actor.Edge.WiFi;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Notifications;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
-using LaserTag.Actor.UI.Game.Commands;
 
 namespace LaserTag.Actor.UI.Game.Commands
 {

@@ -1,7 +1,5 @@
-using LaserTag.Actor.Domain;
 using LaserTag.Actor.UI.Menu;
 using LaserTag.Actor.UI.PopUps;
-using SyroLio.Core;
 using SyroLio.UI;
 
 namespace LaserTag.Actor.UI.Game.Commands

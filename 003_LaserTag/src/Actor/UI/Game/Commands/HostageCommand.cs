@@ -1,10 +1,7 @@
-using System;
 using LaserTag.Actor.Domain;
 using LaserTag.Actor.Edge.WiFi;
 using SyroLio.UI;
 using SyroLio.Utils;
-using UnityEngine;
-using UnityEngine.UI;
 using SyroLio.Core;
 
 namespace LaserTag.Actor.UI.Game.Commands

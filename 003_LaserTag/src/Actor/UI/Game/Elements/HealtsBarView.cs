@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using SyroLio.Core;
-using SyroLio.Extentions;
 using SyroLio.UI;
 
 namespace LaserTag.Actor.UI.Game.Elements

@@ -1,4 +1,3 @@
-using LaserTag.Actor.Hardware.Bluetooth;
 using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Hardware.Guns.Domain;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages;
@@ -6,7 +5,6 @@ using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 using SyroLio.Core;
 using SyroLio.UI.Commands;
 using System.Collections.Generic;
-using UnityEngine.UI;
 
 namespace LaserTag.Actor.UI.Game.States
 {

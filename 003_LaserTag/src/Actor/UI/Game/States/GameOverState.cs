@@ -3,13 +3,11 @@ using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 using LaserTag.Actor.Services;
-using LaserTag.Actor.UI.Commands;
 using LaserTag.Actor.UI.Game.Commands;
 using LaserTag.Actor.UI.Game.Commands.RespawnCommands;
 using SyroLio.Core;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace LaserTag.Actor.UI.Game.States
 {

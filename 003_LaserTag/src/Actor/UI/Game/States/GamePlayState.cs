@@ -2,17 +2,14 @@ using System;
 using System.Collections.Generic;
 using LaserTag.Actor.Domain;
 using LaserTag.Actor.Hardware.Guns;
-using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 using LaserTag.Actor.Services;
-using LaserTag.Actor.UI.Commands;
 using LaserTag.Actor.UI.Game.Commands;
 using LaserTag.Actor.UI.Game.Commands.ExplodeCommands;
 using LaserTag.Actor.UI.Game.Commands.MeleeActivationCommands;
 using LaserTag.Actor.UI.Game.Commands.ReviveCommands;
 using SyroLio.Core;
 using SyroLio.Utils;
-using UnityEngine;
 
 namespace LaserTag.Actor.UI.Game.States
 {

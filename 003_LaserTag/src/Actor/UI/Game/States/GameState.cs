@@ -2,7 +2,6 @@ using LaserTag.Actor.Hardware.Bluetooth;
 using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.UI.Game.Commands;
 using SyroLio.Core;
-using UnityEngine;
 
 namespace LaserTag.Actor.UI.Game.States
 {

@@ -6,7 +6,6 @@ using SyroLio.Core;
 using SyroLio.UI;
 using System;
 using System.Collections.Generic;
-using LaserTag.Actor.Domain;
 using TeamType = LaserTag.Actor.Domain.TeamType;
 
 namespace LaserTag.Actor.UI.Game.States

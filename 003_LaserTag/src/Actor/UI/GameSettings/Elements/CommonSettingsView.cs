@@ -1,6 +1,5 @@
 using LaserTag.Actor.Domain;
 using LaserTag.Actor.Domain.Settings;
-using SyroLio.Core;
 using SyroLio.UI.ComboBox;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,6 @@
-using System;
 using LaserTag.Actor.Domain;
 using SyroLio.Extentions;
-using SyroLio.UI;
 using SyroLio.UI.ComboBox;
-using SyroLio.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using SyroLio.Core;
 using LaserTag.Actor.UI.GameSettings.Elements;
 
 namespace LaserTag.Actor.UI.GameSettings.State

@@ -1,7 +1,3 @@
-using SyroLio.Core;
-using SyroLio.UI;
-using LaserTag.Actor.Domain;
-
 namespace LaserTag.Actor.UI.GameSettings.State
 {
 	public abstract class GameSettingsState : UILaserTagState< GameSettingsSceneController >

@@ -1,9 +1,6 @@
-using System;
-using SyroLio.Core;
 using SyroLio.UI;
 using SyroLio.Utils;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using LaserTag.Actor.Domain;
 using LaserTag.Actor.Domain.Settings;

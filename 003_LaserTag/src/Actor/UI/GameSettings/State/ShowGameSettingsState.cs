@@ -1,13 +1,8 @@
 using SyroLio.Core;
-using SyroLio.UI;
 using SyroLio.UI.Commands;
 using SyroLio.Utils;
-using UnityEngine;
-using UnityEngine.Events;
 using LaserTag.Actor.Domain;
-using LaserTag.Actor.Domain.Settings;
 using LaserTag.Actor.UI.GameSettings.Elements;
-using LaserTag.Actor.UI.Menu;
 
 namespace LaserTag.Actor.UI.GameSettings.State
 {

@@ -1,12 +1,7 @@
-using System;
-using SyroLio.Core;
-using SyroLio.UI;
 using SyroLio.Utils;
 using UnityEngine;
-using UnityEngine.Events;
 using LaserTag.Actor.Domain;
 using LaserTag.Actor.Hardware.Guns.Domain;
-using LaserTag.Actor.Domain.Settings;
 using LaserTag.Actor.UI.GameSettings.Elements;
 
 namespace LaserTag.Actor.UI.GameSettings.State

@@ -1,7 +1,5 @@
 using System;
 using LaserTag.Actor.Domain.Settings;
-using UnityEngine.UI;
-using UnityEngine.Events;
 namespace LaserTag.Actor.UI.GameSettings.State
 {
 	public abstract class ShowSettingsState : GameSettingsState

@@ -1,8 +1,4 @@
-using UnityEngine;
-using UnityEngine.UI;
-
 using SyroLio.Core;
-using LaserTag.Actor.Services;
 using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 using LaserTag.Actor.Hardware.Guns.Domain;

@@ -1,12 +1,3 @@
-using UnityEngine;
-using UnityEngine.UI;
-
-using SyroLio.Core;
-using LaserTag.Actor.Services;
-using LaserTag.Actor.Hardware.Guns;
-using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
-using LaserTag.Actor.Hardware.Guns.Domain;
-
 namespace LaserTag.Actor.UI.Game.Commands.ExplodeCommands
 {
     internal sealed class ExplodeOnDeathCommand : ButtonExplodeCommand

@@ -1,7 +1,6 @@
 using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Notifications;
-using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
 using SyroLio.Core;
 using UnityEngine;
 

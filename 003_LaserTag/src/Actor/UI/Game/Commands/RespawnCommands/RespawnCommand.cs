@@ -1,5 +1,3 @@
-using SyroLio.Core;
-
 namespace LaserTag.Actor.UI.Game.Commands.RespawnCommands
 {
     internal abstract class RespawnCommand : GameCommand

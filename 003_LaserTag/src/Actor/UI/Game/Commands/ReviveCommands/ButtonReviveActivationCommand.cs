@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace LaserTag.Actor.UI.Game.Commands.ReviveCommands
 {
     internal sealed class ButtonReviveActivationCommand : ReviveActivationCommand

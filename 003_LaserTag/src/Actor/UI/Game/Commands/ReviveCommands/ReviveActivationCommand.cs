@@ -1,4 +1,3 @@
-using LaserTag.Actor.Domain;
 using LaserTag.Actor.Hardware.Guns;
 using LaserTag.Actor.Hardware.Guns.Domain;
 using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;

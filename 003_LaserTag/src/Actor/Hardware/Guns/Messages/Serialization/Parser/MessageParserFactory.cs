@@ -1,7 +1,3 @@
-using LaserTag.Actor.Hardware.Guns.Domain.Messages.Requests;
-
-using UnityEngine;
-
 namespace LaserTag.Actor.Hardware.Guns.Messages.Serialization.Parser
 {
 	public sealed class MessageParserFactory

@@ -4,8 +4,6 @@ using System.Reflection;
 
 using LaserTag.Actor.Hardware.Guns.Domain.Messages;
 
-using UnityEngine;
-
 namespace LaserTag.Actor.Hardware.Guns.Messages.Serialization.Serializer
 {
 	public abstract class MessageSerializer<TMessage> : IMessageSerializer where TMessage : IMessage
