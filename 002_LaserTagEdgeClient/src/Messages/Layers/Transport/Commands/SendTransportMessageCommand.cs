@@ -77,14 +77,14 @@ namespace LaserTag.Edge.Client.Messages.Layers.Transport.Commands
         private void LogMessage(string message)
         {
             var logChannel = EdgeClientLogChannel.EdgeClient_OUT;
-            if (string.IsNullOrEmpty(message) || IsHiddenIncomingMessage(message))
+            if (string.IsNullOrEmpty(message) || IsHiddenOutgoingMessage(message))
                 logChannel = EdgeClientLogChannel.EdgeClient_OUT_Hidden;
 
             MonoLog.Log(logChannel, string.Format("{0} : {1}", _ipAddress, message));
         }
 
 
-        private static bool IsHiddenIncomingMessage(string message)
+        private static bool IsHiddenOutgoingMessage(string message)
         {
             return Regex.IsMatch(message, "{\"Type\":\"PONG\",\"Id\":\"(\\w+)\"}", RegexOptions.IgnoreCase);
         }
