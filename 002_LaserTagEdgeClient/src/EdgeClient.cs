@@ -5,7 +5,6 @@
  * reports a lost connection, it starts connecting again, so the client keeps retrying until
  * Disconnect. Outgoing messages and requests are handed to state machine commands.
  */
-using System;
 using System.Net;
 using System.Net.Sockets;
 using LaserTag.Edge.Client.Commands;
@@ -72,7 +71,7 @@ namespace LaserTag.Edge.Client
 
 			// The state machine switches before State is set, so StateChanged handlers see the new
 			// state already running.
-			StateMachine.ApplyState<ConnectingState>(this, new ConnectingListener(new Action<Socket>(OnConnectionEstablished)));
+			StateMachine.ApplyState<ConnectingState>(this, new ConnectingListener(OnConnectionEstablished));
 			State = EdgeClientState.Connecting;
 		}
 
@@ -93,7 +92,7 @@ namespace LaserTag.Edge.Client
 
 			// The handshake listener leads to the base OnInitialized on success or
 			// OnIncompatibleVersion on a version mismatch.
-			StateMachine.ApplyState<InitializingState>(this, new InitializingListener(new Action(OnInitialized), new Action<IncompatibleVersionInformation>(OnIncompatibleVersion)));
+			StateMachine.ApplyState<InitializingState>(this, new InitializingListener(OnInitialized, OnIncompatibleVersion));
 			State = EdgeClientState.Initializing;
 		}
 
